@@ -32,25 +32,25 @@ namespace NavCreator
             ListViewExtendedStyles styles;
             // Reads the current styles first so the OR adds exStyle without clearing bits already
             // set.
-            styles = (ListViewExtendedStyles)SendMessage(control.Handle, (int)LVM.LVM_GETEXTENDEDLISTVIEWSTYLE, 0, 0);
+            styles = (ListViewExtendedStyles)SendMessage(control.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0);
             styles |= exStyle;
-            SendMessage(control.Handle, (int)LVM.LVM_SETEXTENDEDLISTVIEWSTYLE, 0, (int)styles);
+            SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (int)styles);
         }
         public static void EnableDoubleBuffer(Control control)
         {
-            int exStyle = SendMessage(control.Handle, (int)LVM.LVM_GETEXTENDEDLISTVIEWSTYLE, 0, 0);
+            int exStyle = SendMessage(control.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0);
             // Auto-arrange is switched on together with double buffering.
             ListViewExtendedStyles styles = (ListViewExtendedStyles)(exStyle | (int)ListViewExtendedStyles.LVS_EX_DOUBLEBUFFER | (int)ListViewExtendedStyles.LVS_EX_AUTOAUTOARRANGE);
-            SendMessage(control.Handle, (int)LVM.LVM_SETEXTENDEDLISTVIEWSTYLE, 0, (int)styles);
+            SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (int)styles);
 
         }
 
         public static void DisableDoubleBuffer(Control control)
         {
-            int exStyle = SendMessage(control.Handle, (int)LVM.LVM_GETEXTENDEDLISTVIEWSTYLE, 0, 0);
+            int exStyle = SendMessage(control.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0);
             // Clears both bits and keeps every other extended style as it was.
             ListViewExtendedStyles styles = (ListViewExtendedStyles)((int)exStyle & ~(int)ListViewExtendedStyles.LVS_EX_DOUBLEBUFFER & ~(int)ListViewExtendedStyles.LVS_EX_AUTOAUTOARRANGE);
-            SendMessage(control.Handle, (int)LVM.LVM_SETEXTENDEDLISTVIEWSTYLE, 0, (int)styles);
+            SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (int)styles);
         }
     }
 }

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NAudio.Wave;
+using MIVENOR;
 
 namespace NavCreator {
 
@@ -194,13 +196,13 @@ namespace NavCreator {
 				Directory.CreateDirectory(projectPath + "\\audio");
 				Directory.CreateDirectory(projectPath + "\\work");
 				File.Copy(initialTagList, tagListFile);
-				// The GUID and name are written to the .nbp after the working copy has been made
-				// from it, so the working copy does not contain them.
-				LoadProject(CreateWorkingCopy(projectFile, true));
+				// The GUID and name are written to the .nbp before the working copy is made from
+				// it, so the working copy contains them.
 				MIVENOR.IniFile ini = new MIVENOR.IniFile(projectFile);
 				string guid = Guid.NewGuid().ToString();
 				ini.Write("GUID", guid, "Project");
 				ini.Write("Name", navName, "Project");
+				LoadProject(CreateWorkingCopy(projectFile, true));
 			} catch (Exception ex) {
 				MessageBox.Show(this, ex.Message);
 			}
@@ -426,6 +428,7 @@ namespace NavCreator {
 		}
 
 		private void ascoltaToolStripMenuItem_Click(object sender, EventArgs e) {
+			lvFiles_DoubleClick(sender, e);
 		}
 
 		private void tsbOpen_Click(object sender, EventArgs e) {
@@ -694,7 +697,7 @@ namespace NavCreator {
 		}
 
 		private void costruisciNavigatoreToolStripMenuItem_Click(object sender, EventArgs e) {
-			if (!string.IsNullOrEmpty(_project.Read("Name", "Info"))) {
+			if (!string.IsNullOrEmpty(_project.Read("Name", "Project"))) {
 				BuildNavigator();
 				return;
 			}
@@ -818,6 +821,239 @@ namespace NavCreator {
 			Point point = lvEffectsChain.PointToClient(new Point(e.X, e.Y));
 			if (lvEffectsChain.GetItemAt(point.X, point.Y) != null)
 				SoundProcessor.SaveEffectsChain();
+		}
+
+		public static string GetVoicesSection(int speed) {
+			return _voicesSections[speed];
+		}
+
+		/// <summary>
+		/// The name (without extension) of the clip linked to the tag in the speed's voices
+		/// section, or null when the tag has none.
+		/// </summary>
+		private string GetAudioFileName(string tagKey, int speed) {
+			return GetFileItem(tagKey, GetVoicesSection(speed))?.Text;
+		}
+
+		private void UntagItem(ListViewItem fileItem, bool raiseEvent) {
+			UntagItem(fileItem, null, raiseEvent);
+		}
+
+		/// <summary>
+		/// Drops the clip's link from the section, or from every voices section when section is
+		/// null, and puts "?" back in the clip's tag columns.
+		/// </summary>
+		private void UntagItem(ListViewItem fileItem, string section, bool raiseEvent) {
+			string tagKey = fileItem.SubItems[2].Text;
+			foreach (string voicesSection in section != null ? new[] { section } : _voicesSections)
+				_project.DeleteKey(fileItem.Name, voicesSection);
+			DecrementRefCount(tagKey);
+			fileItem.SubItems[1].Text = "?";
+			fileItem.SubItems[2].Text = "?";
+			if (raiseEvent)
+				FileTagChanged?.Invoke(this, new FileTagChangedEventArgs(fileItem.Text, tagKey, null));
+		}
+
+		private void SetTagImageKey(ListViewItem tagItem, string key) {
+			tagItem.ImageKey = key;
+			_project.Write(tagItem.Name, key, "ImageKeys");
+		}
+
+		private void StopPlaySequence() {
+			_playMode = PlayMode.STOP;
+			_audioOut.Stop();
+		}
+
+		private void UpdateStatusInfo() {
+			int tagsWithAudio = lvTags.Items.Cast<ListViewItem>().Count(tag => tag.SubItems[1].Text != "0");
+			statusInfo.Text = string.Format("WAV: {0}   Tag: {1}   Tag OK: {2}", lvFiles.Items.Count, lvTags.Items.Count, tagsWithAudio);
+		}
+
+		/// <summary>
+		/// Runs the audio editor named in Config.ini ([Options] AudioEditor) on the file and waits
+		/// for it to close, because the callers reload the file at once.
+		/// </summary>
+		public static void EditWithExternalEditor(IniFile config, string file) {
+			string editor = config.Read("AudioEditor", "Options");
+			if (string.IsNullOrEmpty(editor)) {
+				MessageBox.Show(Strings.NoAudioEditor);
+				return;
+			}
+			try {
+				using (Process process = Process.Start(editor, "\"" + file + "\""))
+					process.WaitForExit();
+			} catch (Exception ex) {
+				MessageBox.Show(ex.Message);
+			}
+		}
+
+		/// <summary>
+		/// Swaps the places of the two items, then saves the effects chain as a drag does.
+		/// </summary>
+		private void SwapListView(ListView listView, ListViewItem first, ListViewItem second) {
+			int firstIndex = first.Index;
+			int secondIndex = second.Index;
+			listView.Items.Remove(first);
+			listView.Items.Remove(second);
+			if (firstIndex < secondIndex) {
+				listView.Items.Insert(firstIndex, second);
+				listView.Items.Insert(secondIndex, first);
+			} else {
+				listView.Items.Insert(secondIndex, first);
+				listView.Items.Insert(firstIndex, second);
+			}
+			SoundProcessor.SaveEffectsChain();
+		}
+
+		private void CheckLanguageMenu(string language) {
+			tsmLanguageEnglish.Checked = language == "en";
+			tsmLanguageItalian.Checked = string.IsNullOrEmpty(language) || language == "it";
+		}
+
+		private void SetSyntaxOption(Button precede, Button follow, bool follows) {
+			precede.BackColor = follows ? SystemColors.Control : SystemColors.Highlight;
+			follow.BackColor = follows ? SystemColors.Highlight : SystemColors.Control;
+		}
+
+		private void lvTags_ItemDrag(object sender, ItemDragEventArgs e) {
+			_lviDraggedItem = (ListViewItem)e.Item;
+			lvTags.DoDragDrop(e.Item, DragDropEffects.Move);
+		}
+
+		private void tsbTest_Click(object sender, EventArgs e) {
+			if (_tester == null)
+				_tester = new TesterWindow(this);
+			_tester.Show();
+			_tester.Activate();
+		}
+
+		private void tsmOpenPlugin_Click(object sender, EventArgs e) {
+			if (lvEffectsChain.SelectedItems.Count > 0)
+				(lvEffectsChain.SelectedItems[0].Tag as EffectPlugin)?.Show();
+		}
+
+		/// <summary>
+		/// The "IN" row has no plugin in its Tag and is never removed.
+		/// </summary>
+		private void tsmRemoveEffect_Click(object sender, EventArgs e) {
+			if (lvEffectsChain.SelectedItems.Count <= 0 || lvEffectsChain.SelectedItems[0].Tag == null)
+				return;
+			lvEffectsChain.Items.Remove(lvEffectsChain.SelectedItems[0]);
+			SoundProcessor.SaveEffectsChain();
+		}
+
+		private ListViewItem SelectedTag => lvTags.SelectedItems.Count > 0 ? lvTags.SelectedItems[0] : null;
+
+		/// <summary>
+		/// Records again the clip already linked to the tag at that speed, or a new clip that is
+		/// then linked to it.
+		/// </summary>
+		private void RecordAudioForSelectedTag(int speed) {
+			if (SelectedTag != null)
+				EditAudio(GetAudioFileName(SelectedTag.Name, speed), SelectedTag.Name, SelectedTag.Text, speed);
+		}
+
+		private void tsmRecordAudioForTag_Click(object sender, EventArgs e) => RecordAudioForSelectedTag(0);
+
+		private void tsmRecordAudioHighSpeed_Click(object sender, EventArgs e) => RecordAudioForSelectedTag(1);
+
+		private void EditSelectedTagWithExternalEditor(int speed) {
+			string fileName = SelectedTag != null ? GetAudioFileName(SelectedTag.Name, speed) : null;
+			if (fileName == null)
+				return;
+			EditWithExternalEditor(_config, WorkPath + fileName + ".wav");
+			_newAudioRecorded = true;
+			FileAudioChanged?.Invoke(this, new FileChangedEventArgs(fileName, true));
+		}
+
+		private void txtTagEditExternalEditor_Click(object sender, EventArgs e) => EditSelectedTagWithExternalEditor(0);
+
+		private void tsmEditUsingExtEditorHS_Click(object sender, EventArgs e) => EditSelectedTagWithExternalEditor(1);
+
+		private void tsmTagListen_Click(object sender, EventArgs e) {
+			ListViewItem fileItem = SelectedTag != null ? GetFileItem(SelectedTag.Name, GetVoicesSection(0)) : null;
+			if (fileItem != null)
+				Play(fileItem.Index, PlayMode.SINGLE);
+		}
+
+		private void tmsUnlinkTag_Click(object sender, EventArgs e) {
+			if (SelectedTag == null)
+				return;
+			foreach (string section in _voicesSections) {
+				ListViewItem fileItem = GetFileItem(SelectedTag.Name, section);
+				if (fileItem != null)
+					UntagItem(fileItem, section, true);
+			}
+			UpdateStatusInfo();
+		}
+
+		private void tsmPlaySequence_Click(object sender, EventArgs e) {
+			Play(0, PlayMode.SEQUENCE);
+		}
+
+		private void tsmRemoveMark_Click(object sender, EventArgs e) {
+			RemoveMark(SelectedTag);
+		}
+
+		private void tsmMarkAsOutdated_Click(object sender, EventArgs e) {
+			if (SelectedTag != null)
+				MarkTagAsNotOk(SelectedTag.Name);
+		}
+
+		private void tsmRevert_Click(object sender, EventArgs e) {
+			if (MessageBox.Show(this, Strings.AllChangesWillBeLost, Strings.Warning, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				OpenProjectByName(_projectFileName, false);
+		}
+
+		/// <summary>
+		/// A normal close stamps the saved project, so the next open offers no recovery.
+		/// </summary>
+		private void NavigatorBuilder_FormClosing(object sender, FormClosingEventArgs e) {
+			if (ProjectModified && MessageBox.Show(this, Strings.AllChangesWillBeLost, Strings.Warning, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) {
+				e.Cancel = true;
+				return;
+			}
+			UpdateSavedDatetime();
+		}
+
+		private void NavigatorBuilder_DragDrop(object sender, DragEventArgs e) {
+			string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
+			if (files != null && files.Length > 0 && Path.GetExtension(files[0]).Equals(".nbp", StringComparison.InvariantCultureIgnoreCase))
+				OpenProjectByName(files[0], true);
+		}
+
+		private void tsbRefreshAudioSources_Click(object sender, EventArgs e) {
+			LoadAudioSources();
+		}
+
+		/// <summary>
+		/// Each syntax button is named btn + option + Preceed or Follow; the choice is stored in
+		/// the tag list's [Syntax] section, 1 when the option follows.
+		/// </summary>
+		private void btnSyntax_Click(object sender, EventArgs e) {
+			Button button = (Button)sender;
+			bool follows = button.Name.EndsWith("Follow");
+			string option = button.Name.Substring(3, button.Name.Length - 3 - (follows ? "Follow" : "Preceed").Length);
+			SetSyntaxOption((Button)button.Parent.Controls["btn" + option + "Preceed"], (Button)button.Parent.Controls["btn" + option + "Follow"], follows);
+			_tagList?.Write(option, follows ? "1" : "0", "Syntax");
+			if (option == "Difficulties")
+				Notation.DifficultiesFollow = follows;
+		}
+
+		private async void tsmUpgradeNotation_Click(object sender, EventArgs e) {
+			await DownloadDefinitions(new Progress<int>(percent => pbWorkerProgress.Value = percent));
+			pbWorkerProgress.Value = 0;
+		}
+
+		private void tsmLanguageItalian_Click(object sender, EventArgs e) => ChangeLanguage("it");
+
+		private void tsmLanguageEnglish_Click(object sender, EventArgs e) => ChangeLanguage("en");
+
+		private void ChangeLanguage(string language) {
+			_config.Write("Language", language, null);
+			CheckLanguageMenu(language);
+			if (MessageBox.Show(this, Strings.AppRestart, Strings.RestartApplication, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				Application.Restart();
 		}
 	}
 }

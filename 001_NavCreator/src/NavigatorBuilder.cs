@@ -15,8 +15,6 @@ using System.Windows.Forms;
 using NAudio.Wave;
 using Newtonsoft.Json;
 using MIVENOR;
-using MIVENOR.Audio;
-using MIVENOR.Audio.AudioEffects;
 using MIVENOR.Configuration;
 using MIVENOR.Web;
 
