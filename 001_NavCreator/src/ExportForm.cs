@@ -168,7 +168,7 @@ namespace NavCreator
 		{
 			try
 			{
-				string projectName = _project.Read("Name", "Info");
+				string projectName = _project.Read("Name", "Project");
 
 				txtPath.Text = _project.Read("ExportPath", "Project");
 				txtNavigatorName.Text = projectName;
@@ -237,7 +237,7 @@ namespace NavCreator
 			{
 				// Spaces become "-" in the folder name; the fallback name is used only when
 				// reading or replacing throws.
-				navigatorName = _project.Read("Name", "Info").Replace(@" ", "-");
+				navigatorName = _project.Read("Name", "Project").Replace(@" ", "-");
 			}
 			catch
 			{
@@ -404,6 +404,7 @@ namespace NavCreator
 			File.Delete(wavOut);
 			File.Delete(systemsOut);
 			File.Delete(cdrvOut);
+			Compress(strDir);
 		}
 
 		private void FinalizeExport()
@@ -531,7 +532,7 @@ namespace NavCreator
 		private void ExportSystems(Configuration systemsOut)
 		{
 			string diff, angle;
-			var projectName = _project.Read("Name", "Info");
+			var projectName = _project.Read("Name", "Project");
 			string easiest = _tagList.GetValue("System", "EasiestValue") ?? "6";
 			string hardest = _tagList.GetValue("System", "HardestValue") ?? "1";
 			string useHairpins = _tagList.GetValue("System", "UseHairpins") ?? "False";
@@ -653,7 +654,7 @@ namespace NavCreator
 		{
 			var path = _project.Read("ExportPath", "Project");
 			var guid = _project.Read("GUID", "Project");
-			var navigatorName = _project.Read("Name", "Info").Replace(@" ", "-");
+			var navigatorName = _project.Read("Name", "Project").Replace(@" ", "-");
 			var id = !string.IsNullOrEmpty(guid) ? guid : navigatorName;
 
 			// With audio export off no archive is made and the directory is kept. The archive is

@@ -115,8 +115,7 @@ namespace NavCreator
 
         private void SaveSettings()
         {
-            // Nothing is saved unless _tagList is an IniFile. Randomize is the one setting written
-            // to _project rather than the tag list.
+            // Nothing is saved unless _tagList is an IniFile.
             if (_tagList is IniFile ini)
             {
                 ini.Write(StDistancesRounding, Convert.ToString(cmbDistancesRounding.SelectedIndex), StStyle);
@@ -127,7 +126,7 @@ namespace NavCreator
                 ini.Write(StShortDistance, Convert.ToString(nudShortDistance.Value), StStyle);
                 ini.Write(StMediumDistance, Convert.ToString(nudMediumDistance.Value), StStyle);
                 ini.Write(StLongDistance, Convert.ToString(nudLongDistance.Value), StStyle);
-                _project?.Write(StRandomize, Convert.ToString(chkRandomize.Checked), StStyle);
+                ini.Write(StRandomize, Convert.ToString(chkRandomize.Checked), StStyle);
                 ini.Write(StMaxImplementedDistance, Convert.ToString(nudMaxImplementedDistance.Value), StStyle);
                 ini.Write(StHardestValue, Convert.ToString(nudHardestValue.Value), StSystem);
                 ini.Write(StEasiestValue, Convert.ToString(nudEasiestValue.Value), StSystem);

@@ -28,11 +28,11 @@ namespace NavCreator
             if (sample > s2)
                 return 1;
             else if (sample > s1)
-                return (float)((3.0 - -6.0 * sample * (2.0 - 3.0 * sample)) / 3.0);
+                return (float)((3.0 - (2.0 - 3.0 * sample) * (2.0 - 3.0 * sample)) / 3.0);
             else if (sample < -s2)
                 return -1;
             else if (sample < -s1)
-                return (float)(-(3.0 - 6.0 * sample * (2.0 + 3.0 * sample)) / 3.0);
+                return (float)(-(3.0 - (2.0 + 3.0 * sample) * (2.0 + 3.0 * sample)) / 3.0);
             else
                 return Gain * sample;
         }
