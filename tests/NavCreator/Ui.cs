@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -79,6 +81,29 @@ namespace Tests
                     return method.Invoke(target is Type ? null : target, args);
             }
             throw new MissingMethodException(type.Name, name);
+        }
+
+        /// <summary>
+        /// Runs the action, answering every modal window it opens (a message box, a dialog) with
+        /// the result; the texts of the message boxes are returned.
+        /// </summary>
+        public static List<string> Answer(DialogResult result, Action action)
+        {
+            var texts = new List<string>();
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        texts.Add(form.GetType().GetField("msgbox_text", Any)?.GetValue(form) as string ?? form.Text);
+                        form.DialogResult = result;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
         }
 
         public static void Click(object target, string item) => Call(Get<ToolStripItem>(target, item), "OnClick", EventArgs.Empty);
