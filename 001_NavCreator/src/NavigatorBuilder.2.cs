@@ -203,6 +203,7 @@ namespace NavCreator {
 				ini.Write("GUID", guid, "Project");
 				ini.Write("Name", navName, "Project");
 				LoadProject(CreateWorkingCopy(projectFile, true));
+				_projectFileName = projectFile;
 			} catch (Exception ex) {
 				MessageBox.Show(this, ex.Message);
 			}
@@ -475,6 +476,7 @@ namespace NavCreator {
 		private void SaveProject() {
 			try {
 				SaveProjectInfo();
+				SaveSettings();
 				ClearNotation();
 				string projectDir = Path.GetDirectoryName(_project.Path);
 				string audioPath = projectDir + "\\audio\\";

@@ -42,11 +42,13 @@ namespace NavCreator
                     // 20 and 40. If the Notations folder is missing, this throws before anything
                     // is downloaded.
                     int numfiles = 2 + Directory.GetFiles(path, "*.ini").Length;
-                    client.DownloadFile($"{address}/{filename}", $"{platformPath}\\BasicSymbols.ini");
+                    // Each file is written only once it has been downloaded whole, so a failed
+                    // download leaves the local copy as it was.
+                    File.WriteAllBytes($"{platformPath}\\BasicSymbols.ini", client.DownloadData($"{address}/{filename}"));
                     progress.Report(100 * 1 / numfiles);
                     // start with the Notation.ini
                     var localName = $"{platformPath}\\Notations.ini";
-                    client.DownloadFile($"{address}/Notations.ini", localName);
+                    File.WriteAllBytes(localName, client.DownloadData($"{address}/Notations.ini"));
                     progress.Report(100 * 2 / numfiles);
 
                     // then download all the definitions
@@ -73,7 +75,7 @@ namespace NavCreator
                             {
                                 continue;
                             }
-                            client.DownloadFile(remote, local);
+                            File.WriteAllBytes(local, client.DownloadData(remote));
                             n++;
                             progress.Report(100 * n / numfiles);
                         }
