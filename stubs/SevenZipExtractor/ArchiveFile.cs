@@ -1,6 +1,7 @@
 // Stand-in for the SevenZipExtractor library (a wrapper of the native 7z.dll), with the members that
 // MIVENOR.Web.DownloadManager calls; the archive is read with the SharpCompress package.
 using System;
+using System.IO;
 using SharpCompress.Archives;
 using SharpCompress.Common;
 
@@ -18,6 +19,7 @@ namespace SevenZipExtractor
 
         public void Extract(string outputFolder, bool overwrite)
         {
+            Directory.CreateDirectory(outputFolder);
             _archive.WriteToDirectory(outputFolder, new ExtractionOptions { ExtractFullPath = true, Overwrite = overwrite });
         }
 

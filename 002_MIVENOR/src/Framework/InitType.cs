@@ -5,7 +5,7 @@ namespace MIVENOR.Framework
     {
         //! Only read from the .INI (or its DefaultValue)
         None,
-        //! Read, then set again so that the value is written to the .INI
+        //! Read, then handed to the property's setter
         Set
     }
 }
