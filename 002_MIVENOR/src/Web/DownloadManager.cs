@@ -96,6 +96,25 @@ namespace MIVENOR.Web
                     wc = new WebClientEx(Timeout);
                     var completed = new AutoResetEvent(false);
 
+                    // The handlers are attached before the download starts, because a download that fails
+                    // at once may complete before the next line runs.
+                    wc.DownloadProgressChanged += info.onDownloadProgressChanged;
+                    wc.DownloadFileCompleted += new AsyncCompletedEventHandler((s, e) =>
+                    {
+                        wc.Dispose();
+                        info.success = e.Error == null;
+                        info.progress?.Report(new DownloadProgressInfo()
+                        {
+                            Message = (e.Error == null ? "Download completato" : e.Error.Message),
+                            LocalFile = null,
+                            Completed = e.Error == null,
+                            Errored = (e.Error != null)
+                        });
+
+                        // Notify completion
+                        completed.Set();
+                    });
+
                     try
                     {
                         if (File.Exists(info.localFilePath))
@@ -115,23 +134,6 @@ namespace MIVENOR.Web
                         // Notify completion
                         completed.Set();
                     }
-
-                    wc.DownloadProgressChanged += info.onDownloadProgressChanged;
-                    wc.DownloadFileCompleted += new AsyncCompletedEventHandler((s, e) =>
-                    {
-                        wc.Dispose();
-                        info.success = e.Error == null;
-                        info.progress?.Report(new DownloadProgressInfo()
-                        {
-                            Message = (e.Error == null ? "Download completato" : e.Error.Message),
-                            LocalFile = null,
-                            Completed = e.Error == null,
-                            Errored = (e.Error != null)
-                        });
-
-                        // Notify completion
-                        completed.Set();
-                    });
 
                     // Wait for completion
                     completed.WaitOne();
@@ -241,22 +243,6 @@ namespace MIVENOR.Web
                     wc = new WebClientEx(Timeout);
                     var completed = new AutoResetEvent(false);
 
-                    try
-                    {
-                        wc.DownloadFileAsync(new Uri(fileUrl), tempFileName);
-                    }
-                    catch (Exception ex)
-                    {
-                        info.progress?.Report(new DownloadProgressInfo()
-                        {
-                            Message = ex.Message,
-                            Errored = true
-                        });
-
-                        // Notify completion
-                        completed.Set();
-                    }
-
                     wc.DownloadProgressChanged += info.onDownloadProgressChanged;
                     wc.DownloadFileCompleted += new AsyncCompletedEventHandler((s, e) =>
                     {
@@ -288,6 +274,23 @@ namespace MIVENOR.Web
                         // Notify completion
                         completed.Set();
                     });
+
+                    // The download starts once the handlers are attached.
+                    try
+                    {
+                        wc.DownloadFileAsync(new Uri(fileUrl), tempFileName);
+                    }
+                    catch (Exception ex)
+                    {
+                        info.progress?.Report(new DownloadProgressInfo()
+                        {
+                            Message = ex.Message,
+                            Errored = true
+                        });
+
+                        // Notify completion
+                        completed.Set();
+                    }
 
                     // Wait for completion
                     completed.WaitOne();
