@@ -579,7 +579,7 @@ namespace NavCreator
             // tsbAudioSource
             // 
             this.tsbAudioSource.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.tsbAudioSource.Size = new System.Drawing.Size(130, 23);
+            this.tsbAudioSource.Size = new System.Drawing.Size(170, 23);
             this.tsbAudioSource.Name = "tsbAudioSource";
             // 
             // tsbRefreshAudioSources
