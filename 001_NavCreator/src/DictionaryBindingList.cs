@@ -96,11 +96,11 @@ namespace NavCreator
 
         public void SetKeyValue(EditableKeyValuePair<TKey, TValue> kv)
         {
+            // Throws when kv.Key is not in the list, because IndexOf returns -1; the Dictionary is
+            // written only after the list, so both stay unchanged then.
+            this.SetItem(IndexOf(kv.Key), kv);
             //force dict to maintain key/value
             Dictionary[kv.Key] = kv.Value;
-            // Throws when kv.Key is not in the list, because IndexOf returns -1, yet Dictionary
-            // already holds the new value.
-            this.SetItem(IndexOf(kv.Key), kv);
         }
 
 

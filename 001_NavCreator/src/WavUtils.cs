@@ -174,7 +174,7 @@ namespace NavCreator
         /// </summary>
         public static void TrimSilence(WaveFileReader reader, Stream outStream, float threshold, int fadeMs = 20)
         {
-            int fadeSampleCount = reader.WaveFormat.ConvertLatencyToByteSize(fadeMs) * (reader.WaveFormat.BitsPerSample / 8);
+            int fadeSampleCount = reader.WaveFormat.ConvertLatencyToByteSize(fadeMs) / (reader.WaveFormat.BitsPerSample / 8);
 
             List<float> sample = new List<float>();
             float[] frame;
@@ -207,7 +207,7 @@ namespace NavCreator
 
             // Fades are clamped so that they stay inside the sample list.
             int fadeOutFrom = Math.Min(sampleTo + fadeSampleCount, sample.Count - 1);
-            int fadeInTo = Math.Max(0, sampleFrom + fadeSampleCount);
+            int fadeInTo = Math.Min(sampleFrom + fadeSampleCount, sample.Count - 1);
 
             // Fade in must run before the range is cut, because the indices refer to the full
             // list.
