@@ -7,13 +7,14 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace NAudio.Wave
 {
     public class WaveOut : IDisposable
     {
         private static int _fileNumber;
-        private readonly SynchronizationContext _context;
+        private readonly Control _window;
         private IWaveProvider _source;
         private Thread _thread;
         private volatile bool _stopping;
@@ -23,8 +24,8 @@ namespace NAudio.Wave
 
         public WaveOut(IntPtr windowHandle)
         {
-            // The real class posts its callbacks to the window; the UI thread's context does it here.
-            _context = SynchronizationContext.Current;
+            // The real class posts its callbacks to the window, so they run on the window's thread.
+            _window = Control.FromHandle(windowHandle);
         }
 
         public void Init(IWaveProvider waveProvider)
@@ -116,10 +117,19 @@ namespace NAudio.Wave
                 if (!_disposed)
                     PlaybackStopped?.Invoke(this, new StoppedEventArgs(error));
             };
-            if (_context != null)
-                _context.Post(stopped, null);
-            else
+            if (_window == null)
+            {
                 stopped(null);
+                return;
+            }
+            try
+            {
+                _window.BeginInvoke(stopped, (object)null);
+            }
+            catch (InvalidOperationException)
+            {
+                // The window is gone, and with it the real class's callback.
+            }
         }
     }
 }
