@@ -338,8 +338,8 @@ namespace NavCreator
             {
 
                 // decimal.Parse uses the current culture, so a string the pattern accepts can
-                // still fail to parse, and too many digits overflow decimal. Either way the result
-                // is -1, whichever argument caused it.
+                // still fail to parse, and too many digits overflow decimal. Either way the two
+                // fall back to text order.
                 try
                 {
                     return base.Compare(decimal.Parse(((string)x).Trim()),
@@ -347,7 +347,7 @@ namespace NavCreator
                 }
                 catch
                 {
-                    return -1;
+                    return base.Compare(x, y);
                 }
             }
             else

@@ -66,7 +66,7 @@ namespace NavCreator
 
         private void PluginForm_SaveRequested(object sender, EventArgs e)
         {
-            SettingsSaved(this, e);
+            SettingsSaved?.Invoke(this, e);
         }
 
         private void PluginForm_ValuesChanged(object sender, EventArgs e)

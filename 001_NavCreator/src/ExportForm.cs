@@ -193,11 +193,11 @@ namespace NavCreator
 				string path = txtPath.Text;
 
 				_project.Write("ExportPath", path, "Project");
+				_project.Write("Name", txtNavigatorName.Text, "Project");
 
-				// This check uses the unmodified name from the text box directly under the export
-				// path, while DoWork writes into a subfolder named after the project's stored
-				// name.
-				var wavOutFile = $"{path}\\{txtNavigatorName.Text}.wav";
+				// This checks the wav that DoWork writes, in the subfolder named after the typed
+				// name with its spaces made "-".
+				var wavOutFile = $"{path}\\{txtNavigatorName.Text.Replace(@" ", "-")}\\codriver.wav";
 				if (!chkNoAudioExport.Checked && File.Exists(wavOutFile))
 				{
 					if (DialogResult.Yes == MessageBox.Show(this, string.Format(Strings.FileExists, wavOutFile),
@@ -207,8 +207,8 @@ namespace NavCreator
 					else
 						return;
 				}
-				// The worker reads the export path back from the project, so it is saved to the
-				// project before the worker starts.
+				// The worker reads the export path and the name back from the project, so they are
+				// saved to the project before the worker starts.
 				exportWorker.RunWorkerAsync();
 			}
 			catch (Exception ex)
@@ -220,7 +220,7 @@ namespace NavCreator
 		private void exportWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 			progressBar.Value = 0;
-			var exception = e.Result as Exception;
+			var exception = e.Error ?? e.Result as Exception;
 			if (exception == null)
 				MessageBox.Show(this, Strings.NavigatorExported);
 			else
@@ -261,8 +261,9 @@ namespace NavCreator
 			// reported with its stack trace instead.
 			e.Result = null;
 
-			// Existing temporary ini files are removed first so values from a previous export do
+			// Existing temporary files are removed first so values from a previous export do
 			// not carry over into the new files.
+			File.Delete(wavOut);
 			File.Delete(cdrvOut);
 			File.Delete(systemsOut);
 
@@ -415,7 +416,7 @@ namespace NavCreator
 		{
 			try
 			{
-				using (var outputFileStream = File.Open(wavOut, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
+				using (var outputFileStream = File.Open(wavOut, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
 				{
 					inStream.Position = 0;
 					using (var reader = new WaveFileReader(inStream))
@@ -550,9 +551,9 @@ namespace NavCreator
 			if (!success)
 				success = GetDifficultyToAngleFormulas3(scale, out diff, out angle);
 			// When no system matches, diff and angle stay null and are still written; the message
-			// is only shown to the user.
+			// is only shown to the user, on the window's thread.
 			if (!success)
-				MessageBox.Show(this, Strings.NoSystemFound);
+				Invoke(new MethodInvoker(() => MessageBox.Show(this, Strings.NoSystemFound)));
 
 			if (systemsOut != null)
 			{

@@ -88,8 +88,8 @@ namespace NavCreator
 
         public override float Transform(float sample)
         {
-            // The result is capped at 1: with Gain 2, a sample of 0.8 gives 1 rather than 1.6.
-            return Math.Min(1f, sample * Gain);
+            // The result is capped at 1 and -1: with Gain 2, a sample of 0.8 gives 1 rather than 1.6.
+            return Math.Max(-1f, Math.Min(1f, sample * Gain));
         }
     }
 

@@ -109,7 +109,8 @@ namespace NavCreator {
 		private void LoadColors(MIVENOR.Configuration.Configuration project) {
 			try {
 				foreach (KeyValuePair<string, string> imageKey in project.Keys["ImageKeys"]) {
-					lvTags.Items[imageKey.Key].ImageKey = imageKey.Value;
+					if (lvTags.Items[imageKey.Key] != null)
+						lvTags.Items[imageKey.Key].ImageKey = imageKey.Value;
 				}
 			} catch (Exception) {
 			}
@@ -119,13 +120,14 @@ namespace NavCreator {
 			Cursor.Current = Cursors.WaitCursor;
 			try {
 				lvFiles.BeginUpdate();
-				ListView.ListViewItemCollection items = new ListView.ListViewItemCollection(lvFiles);
+				List<ListViewItem> items = new List<ListViewItem>();
 				lvFiles.Items.Clear();
 				foreach (string file in Directory.GetFiles(WorkPath, "*.wav")) {
 					items.Add(AddFileItem(file));
 				}
-				lvFiles.Items.AddRange(items);
-			} catch (Exception) {
+				lvFiles.Items.AddRange(items.ToArray());
+			} catch (Exception ex) {
+				MessageBox.Show(this, ex.Message);
 			} finally {
 				Cursor.Current = Cursors.Default;
 				lvFiles.EndUpdate();
@@ -256,7 +258,7 @@ namespace NavCreator {
 				ListViewGroup oldGroup = _lviDraggedItem.Group;
 				lvTags.ShowGroups = false;
 				lvTags.Items.Remove(_lviDraggedItem);
-				if (oldGroup.Items.Count == 0)
+				if (oldGroup.Items.Count == 0 && oldGroup != targetGroup)
 					_tagList.DeleteSection(oldGroup.Name);
 				lvTags.Refresh();
 				lvTags.ShowGroups = true;
@@ -635,13 +637,15 @@ namespace NavCreator {
 		}
 
 		/// <summary>
-		/// A single play request made during a sequence or a selection playback stops that playback
-		/// instead of starting a clip. A sequence also ends when the index passes the last item.
+		/// A single play request made during a sequence, a selection or a single clip playback stops
+		/// that playback instead of starting a clip. A sequence also ends when the index passes the
+		/// last item.
 		/// </summary>
 		private void Play(int itemIndex, PlayMode mode = PlayMode.SINGLE) {
 			if (mode == PlayMode.STOP
 				|| (mode == PlayMode.SINGLE && _playMode == PlayMode.SEQUENCE)
 				|| (mode == PlayMode.SINGLE && _playMode == PlayMode.SELECTED)
+				|| (mode == PlayMode.SINGLE && _playMode == PlayMode.SINGLE && _currentlyPlayingFileIndex != -1)
 				|| (mode == PlayMode.SEQUENCE && itemIndex >= lvFiles.Items.Count)
 				|| (mode == PlayMode.SELECTED && itemIndex >= lvFiles.SelectedItems.Count)) {
 				StopPlaySequence();

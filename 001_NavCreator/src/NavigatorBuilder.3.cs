@@ -38,9 +38,10 @@ namespace NavCreator
 
                     filename = "BasicSymbols.ini";
                     // The total counts the two top-level files plus the .ini files already in
-                    // Notations. With 3 local files, numfiles is 5, so the first two reports are
-                    // 20 and 40. If the Notations folder is missing, this throws before anything
-                    // is downloaded.
+                    // Notations, then the remote list once it is read. With 3 local files,
+                    // numfiles is 5, so the first two reports are 20 and 40. A missing Notations
+                    // folder is made first.
+                    Directory.CreateDirectory(path);
                     int numfiles = 2 + Directory.GetFiles(path, "*.ini").Length;
                     // Each file is written only once it has been downloaded whole, so a failed
                     // download leaves the local copy as it was.
@@ -56,6 +57,7 @@ namespace NavCreator
                     // Each value is a path relative to both the remote notations folder and the
                     // local Notations folder.
                     var dict = iniFile.ReadKeysInSection("Notations");
+                    numfiles = 2 + dict.Count;
 
                     var notationsRoot = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
 
@@ -79,7 +81,13 @@ namespace NavCreator
                             n++;
                             progress.Report(100 * n / numfiles);
                         }
-                        catch (Exception) { }
+                        catch (Exception ex)
+                        {
+                            this.Invoke(new MethodInvoker(() =>
+                            {
+                                MessageBox.Show(this, string.Format(Strings.ErrorWhileDownloading, filename, ex.Message), Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }));
+                        }
                     }
 
                 }

@@ -609,9 +609,9 @@ namespace NavCreator
                 lvTags.Groups.Clear();
                 lvTags.Items.Clear();
                 Cursor.Current = Cursors.WaitCursor;
-                // Items are collected in a detached collection and added in a single AddRange,
-                // which keeps per-item refresh out of the loop.
-                var lv = new ListView.ListViewItemCollection(lvTags);
+                // Items are collected in a detached list and added in a single AddRange, which
+                // keeps per-item refresh out of the loop.
+                var lv = new List<ListViewItem>();
                 foreach (var group in tagList.Keys.Keys)
                 {
                     // Skip reserved sections
@@ -643,12 +643,13 @@ namespace NavCreator
                     }
                 }
 
-                // Any exception leaves the list partly filled or empty. The finally block always
-                // restores the cursor and ends the update.
-                lvTags.Items.AddRange(lv);
+                // Any exception leaves the list partly filled or empty, and is shown. The finally
+                // block always restores the cursor and ends the update.
+                lvTags.Items.AddRange(lv.ToArray());
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message);
             }
             finally
             {

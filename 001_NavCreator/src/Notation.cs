@@ -150,7 +150,7 @@ namespace NavCreator
                 int linkEndIndex;
                 Symbol linkSymbol;
                 // if link exists
-                if (linkIndex > 0)
+                if (linkIndex >= 0)
                 {
                     linkEndIndex = linkIndex;
                     linkSymbol = symbols[linkIndex];
@@ -167,7 +167,7 @@ namespace NavCreator
                     cat1, cat2, cat1follow);
                 final.AddRange(adjusted);
 
-                if (linkIndex > 0)
+                if (linkIndex >= 0)
                     final.Add(linkSymbol);
 
                 startIndex = linkEndIndex + 1;
@@ -190,8 +190,8 @@ namespace NavCreator
                     {
                         // When cat1 must follow cat2 and is not already right after one, it moves
                         // just past the next cat2. Insert comes before RemoveAt, so index i is
-                        // still the original item. After the move, i lands on a shifted element
-                        // and the moved symbol may be met again later.
+                        // still the original item. After the move the next element has shifted
+                        // into i, so i is looked at again; the moved symbol may be met again later.
                         if (i == 0 || !symbols[i - 1].IsCategory(cat2))
                         {
                             // cat2 not found before
@@ -200,6 +200,7 @@ namespace NavCreator
                             {
                                 symbols.Insert(catIndex + 1, s);
                                 symbols.RemoveAt(i);
+                                --i;
                             }
                         }
                     }
@@ -230,12 +231,11 @@ namespace NavCreator
             // "L" also matches "L3" or "3L".
             var turnFormat = DifficultiesFollow ? "{0}[0-9]*" : "[0-9]*{0}";
             var pattern = replaceInTurns ? string.Format(turnFormat, escapedSymbol) : escapedSymbol;
-            // Four alternatives require whitespace or a string edge around the match, so a symbol
-            // inside a longer word is left alone. A space consumed by one match cannot border the
-            // next, so in "L L" only the first token is replaced.
-            var regex = $@"(^{pattern}\s)|(\s{pattern}\s)|(\s{pattern}$)|(^{pattern}$)";
-            // Replaces the raw symbol text inside each match, which keeps the surrounding
-            // whitespace and digits.
+            // The lookarounds require whitespace or a string edge around the match, so a symbol
+            // inside a longer word is left alone. They consume no space, so in "L L" both tokens
+            // are replaced.
+            var regex = $@"(?<=^|\s){pattern}(?=\s|$)";
+            // Replaces the raw symbol text inside each match, which keeps a turn's digits.
             return Regex.Replace(input, regex, m => m.ToString().Replace(symbol, replacement));
         }
 
@@ -276,9 +276,7 @@ namespace NavCreator
             var opens = BasicNotation[BasicNotation.IndexOf(@"Link2.Opens")].Value;
             var tightens = BasicNotation[BasicNotation.IndexOf(@"Link2.Tightens")].Value;
 
-            // Unlike the corner patterns, directions are not escaped here, and neither are opens
-            // and tightens below, so regex metacharacters in those values change the match.
-            var directionRegex = $@"{directionLeft}|{directionRight}";
+            var directionRegex = $@"{Regex.Escape(directionLeft)}|{Regex.Escape(directionRight)}";
             var cornerNumberFirstRegex = $@"[0-9]+({Regex.Escape(directionLeft)}|{Regex.Escape(directionRight)})";
             var cornerDirectionFirstRegex = $@"({Regex.Escape(directionLeft)}|{Regex.Escape(directionRight)})[0-9]+";
 
@@ -287,7 +285,7 @@ namespace NavCreator
             _regexCornerNumberFirst = new Regex(cornerNumberFirstRegex, RegexOptions.Compiled);
             // Matches opens or tightens, a single whitespace character and an optional number, and
             // must span the whole tag.
-            _regexOpensTightens = new Regex("(" + opens + "|" + tightens + @")\s[0-9]*", RegexOptions.Compiled);
+            _regexOpensTightens = new Regex("(" + Regex.Escape(opens) + "|" + Regex.Escape(tightens) + @")\s[0-9]*", RegexOptions.Compiled);
         }
 
         public static bool IsDifficulty(string symbol)

@@ -92,8 +92,7 @@ namespace NavCreator
             catch
             {
                 MessageBox.Show("Impossibile creare un'istanza di " + className);
-                // On failure the caller gets null, and both callers then set members on it
-                // straight away, so a bad class name ends in an exception after the message.
+                // On failure the caller gets null, and both callers then leave that effect out.
                 return null;
             }
         }
@@ -105,6 +104,8 @@ namespace NavCreator
             if (_lvGUI != null)
             {
                 EffectPlugin ie = CreateEffectPluginInstance(className);
+                if (ie == null)
+                    return;
                 ie.ImageKey = effect.ImageKey;
                 ie.SettingsSaved += Plugin_SettingsSaved;
                 ie.SettingsChanged += Plugin_SettingsChanged;
@@ -160,6 +161,8 @@ namespace NavCreator
                     // missing Plugin field leaves no usable class name.
                     JObject jsettings = Newtonsoft.Json.Linq.JObject.Parse(kvp.Value);
                     EffectPlugin ie = CreateEffectPluginInstance((string)jsettings["Plugin"]);
+                    if (ie == null)
+                        continue;
                     ie.Name = (string)(jsettings["Name"] ?? "?");
                     ie.ImageKey = (string)jsettings["ImageKey"];
                     ie.JsonSettings = (jsettings["Settings"] ?? "").ToString();

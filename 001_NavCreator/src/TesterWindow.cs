@@ -41,8 +41,9 @@ namespace NavCreator
             word.AutoSize = true;
             word.Text = item.Text;
             // The label keeps the dropped ListViewItem; BuildPhrase casts it back and looks the
-            // word up by its Name.
+            // word up by its Name. The label's own Name is the clip it was dropped with.
             word.Tag = item;
+            word.Name = wavFile;
             tagList.Controls.Add(word);
             word.MouseDown += word_MouseDown;
             BuildPhrase();
@@ -77,11 +78,14 @@ namespace NavCreator
 
         private void _editor_FileTagChanged(object sender, FileTagChangedEventArgs e)
         {
+            // The label follows its clip to the clip's new tag.
             foreach (Control control in tagList.Controls)
             {
-                if (control.Tag.ToString().Equals(e.FileName))
+                ListViewItem newTag = e.NewTag != null ? ((ListViewItem)control.Tag).ListView?.Items[e.NewTag] : null;
+                if (control.Name.Equals(e.FileName) && newTag != null)
                 {
-                    control.Text = e.NewTag;                    
+                    control.Tag = newTag;
+                    control.Text = newTag.Text;
                 }
             }
         }
@@ -90,9 +94,10 @@ namespace NavCreator
         {
             foreach (Control label in tagList.Controls)
             {
-                if (label.Tag.ToString().Equals(e.FileName))
+                if (label.Name.Equals(e.FileName))
                 {
                     BuildPhrase();
+                    return;
                 }
             }
         }
@@ -218,6 +223,8 @@ namespace NavCreator
                 // After writing, the position sits at the end, and the reader parses the header
                 // from the current position.
                 stream.Position = 0;
+                // The player lets go of the old reader before it is disposed.
+                _waveOut.Stop();
                 if (_outReader != null)
                 {
                     _outReader.Dispose();
@@ -265,6 +272,10 @@ namespace NavCreator
             // _Selected, not from the drag data.
             if(data.GetType() != typeof(ListViewItem))
             {
+                if (_Selected == null)
+                {
+                    return;
+                }
                 List<Control> list = tagList.Controls.Cast<Control>().ToList();
                 for (int i = 0; i < list.Count; i++)
                 {
@@ -346,6 +357,7 @@ namespace NavCreator
                 return;
             }
             tagList.Controls.Remove(_Selected);
+            _Selected = null;
             BuildPhrase();
         }
 
@@ -369,6 +381,10 @@ namespace NavCreator
                 return;
             }
             tagList.Controls.Clear();
+            _Selected = null;
+            // The streams go too, so play and reprocessing find no phrase.
+            _cleanStream = null;
+            _processedStream = null;
 
             _wvProcessed.SourceStream = null;
             _wvClean.SourceStream = null;

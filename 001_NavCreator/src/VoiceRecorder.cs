@@ -503,6 +503,7 @@ namespace NavCreator
                 EnableControls(false, false);
                 WaveOut.Play();
 
+                WaveOut.PlaybackStopped -= WaveOut_PlaybackStopped;
                 WaveOut.PlaybackStopped += WaveOut_PlaybackStopped;
             }
             catch (Exception ex)
@@ -590,7 +591,7 @@ namespace NavCreator
 
         private void StopRecording()
         {
-            audioMeter.Monitor = true;
+            audioMeter.Monitor = false;
             recordingTimer.Stop();
             btnRecordStartStop.ImageKey = "rec";
 
@@ -705,12 +706,11 @@ namespace NavCreator
             {
                 MessageBox.Show(this, Strings.NoTrimWarning, Strings.Warning);
             }
-            Save();
-
-            DialogResult = DialogResult.OK;
+            if (Save())
+                DialogResult = DialogResult.OK;
         }
 
-        private void Save()
+        private bool Save()
         {
             try
             {
@@ -740,11 +740,12 @@ namespace NavCreator
                     CurrentStream.CopyTo(fs);
                     FileName = wavFileName;
                 }
-
+                return true;
             }
             catch (Exception ex)
             {
                 MessageBox.Show(this, ex.Message);
+                return false;
             }
         }
 
@@ -1039,7 +1040,8 @@ namespace NavCreator
 
         private void VoiceRecorder_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Insert)
+            // Like the record button, Insert does nothing while a clip plays or is processed.
+            if (e.KeyCode == Keys.Insert && btnRecordStartStop.Enabled)
             {
                 if (!IsRecording)
                     StartRecording();
@@ -1048,7 +1050,13 @@ namespace NavCreator
             }
             else if (e.KeyCode == Keys.Home)
             {
-                // Unlike the button, the Home key opens the editor without saving first.
+                // Unlike the button, the Home key opens the editor without saving first; a clip
+                // never saved has no file to open.
+                if (string.IsNullOrEmpty(FileName))
+                {
+                    MessageBox.Show(this, Strings.AudioNotSaved);
+                    return;
+                }
                 ExternalEdit();
             }
         }
@@ -1070,8 +1078,8 @@ namespace NavCreator
                 return;
             }
                 
-            Save();
-            ExternalEdit();
+            if (Save())
+                ExternalEdit();
         }
 
         private void ExternalEdit()

@@ -10,7 +10,7 @@ namespace NavCreator
     {
         /// <summary>
         /// Peak-normalises so the loudest sample reaches full scale (1.0). For example, a peak of
-        /// 0.5 doubles every sample.
+        /// 0.5 doubles every sample. Silence is written unchanged.
         /// </summary>
         public static void Normalize(WaveFileReader reader, Stream outStream)
         {
@@ -40,7 +40,7 @@ namespace NavCreator
                 foreach (float s in normalizedFrame)
                 {
                     // Normalize the sample and write it to the file
-                    float normalizedSample = s / maxAmplitude;
+                    float normalizedSample = maxAmplitude > 0 ? s / maxAmplitude : s;
                     writer.WriteSample(normalizedSample);
                 }
             }
@@ -126,7 +126,7 @@ namespace NavCreator
 
 
                 // ----------- POWER CALCULATION (on the processed audio) -----------
-                powerData.RMS = Math.Sqrt((double)sum / reader.SampleCount);
+                powerData.RMS = Math.Sqrt((double)sum / (reader.SampleCount * reader.WaveFormat.Channels));
                 powerData.PeakAsdB = 20 * Math.Log10(peakLevel);
             }
             catch (Exception Error)
@@ -214,7 +214,7 @@ namespace NavCreator
             FadeIn(sample, sampleFrom, fadeInTo);
             FadeOut(sample, sampleTo, fadeOutFrom);
 
-            sample = sample.GetRange(sampleFrom, fadeOutFrom - sampleFrom);
+            sample = sample.GetRange(sampleFrom, Math.Max(0, fadeOutFrom - sampleFrom));
 
             WaveFileWriter outFile = new WaveFileWriter(outStream, reader.WaveFormat);
             foreach (float s in sample)

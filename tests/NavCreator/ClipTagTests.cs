@@ -116,6 +116,12 @@ namespace Tests
                 Assert.Equal("solo", tagList.Read(Hashing.MD5Hash("solo"), "Corners"));
                 Assert.DoesNotContain("Solo", tagList.ReadSections());
                 Assert.Equal("Corners", Tag(form, "solo").Group.Name);
+                // The only tag of a group dropped back onto its group stays there.
+                tagList.Write(Hashing.MD5Hash("alone"), "alone", "Alone");
+                Ui.Click(form, "tsbReloadFolder");
+                form.GetType().GetField("_lviDraggedItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, Tag(form, "alone"));
+                Drop(form, Tag(form, "alone"), DragDropEffects.Move);
+                Assert.Equal("alone", tagList.Read(Hashing.MD5Hash("alone"), "Alone"));
                 Close(form);
             }
         }
@@ -143,6 +149,18 @@ namespace Tests
                     Ui.Click(form, "ascoltaToolStripMenuItem1");
                 }, 1);
                 Assert.Equal(0.5, Peak(played[0]), 2);
+                // A second clip asked for while one plays stops it, with no error.
+                var lvFiles = Ui.Get<ListView>(form, "lvFiles");
+                var texts = Ui.Answer(DialogResult.OK, () =>
+                {
+                    Select(lvFiles, "a");
+                    Ui.Call(form, "lvFiles_DoubleClick", lvFiles, EventArgs.Empty);
+                    Select(lvFiles, "b");
+                    Ui.Call(form, "lvFiles_DoubleClick", lvFiles, EventArgs.Empty);
+                    Ui.Pump(300);
+                });
+                Assert.Empty(texts);
+                Assert.Equal(-1, Ui.Get<int>(form, "_currentlyPlayingFileIndex"));
                 Close(form);
             }
         }

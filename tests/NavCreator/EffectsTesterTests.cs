@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NavCreator;
@@ -24,9 +25,15 @@ namespace Tests
                 Ui.Answer(DialogResult.OK, () => Ui.Click(form, "tsbSaveAs"));
                 ClipTagTests.Close(form);
             }
-            using (var form = Ui.Show(ClipTagTests.Project))
+            // An entry whose plugin cannot be made is left out, and the others still make the chain.
+            new IniFile(ClipTagTests.Project).Write("3", "{Plugin:\"NavCreator.Missing\", Name:\"x\"}", "AudioProcessing");
+            NavigatorBuilder reopened = null;
+            var texts = Ui.Answer(DialogResult.OK, () => reopened = Ui.Show(ClipTagTests.Project));
+            using (var form = reopened)
             {
+                Assert.Equal(new[] { "Impossibile creare un'istanza di NavCreator.Missing" }, texts);
                 Assert.Equal(new[] { "LowPassFilter", "HighPassFilter" }, Effects(form).Select(e => e.GetType().Name));
+                Assert.Equal(2, Ui.Get<EffectsChain>(typeof(SoundProcessor), "_theEffectsChain").Count);
                 ClipTagTests.Close(form);
             }
         }
@@ -117,6 +124,26 @@ namespace Tests
                 Assert.Equal(new[] { "left 3", "into" }, Ui.Get<Control>(tester, "tagList").Controls.Cast<Control>().Select(c => c.Text));
                 Assert.Equal(0.1, Ui.Get<WavView>(tester, "_wvClean").Duration, 3);
                 Assert.Equal(0.1, Ui.Get<WavView>(tester, "_wvProcessed").Duration, 3);
+
+                // A clip linked to another tag takes its word along; a clip edited outside is
+                // heard in the phrase at once.
+                var words = Ui.Get<Control>(tester, "tagList").Controls;
+                ClipTagTests.Link(form, "b", "jump", 0);
+                Assert.Equal(new[] { "left 3", "jump" }, words.Cast<Control>().Select(c => c.Text));
+                ClipTagTests.Wav(form.WorkPath + "a.wav", 0.5f, 100);
+                new IniFile(Ui.Documents + "/Config.ini").Write("AudioEditor", "true", "Options");
+                ClipTagTests.Tag(form, "left 3").Selected = true;
+                Ui.Click(form, "txtTagEditExternalEditor");
+                Assert.Equal(0.15, Ui.Get<WavView>(tester, "_wvClean").Duration, 3);
+
+                // A cleared phrase leaves nothing to play.
+                Ui.Get<Button>(tester, "btnClear").PerformClick();
+                var folder = Directory.CreateDirectory(Ui.Documents + "/Played after clear").FullName;
+                Environment.SetEnvironmentVariable("NAVCREATOR_AUDIO_OUT", folder);
+                Ui.Get<Button>(tester, "btnPlay").PerformClick();
+                Ui.Pump(300);
+                Environment.SetEnvironmentVariable("NAVCREATOR_AUDIO_OUT", null);
+                Assert.Empty(Directory.GetFiles(folder));
                 tester.Hide();
                 ClipTagTests.Close(form);
             }

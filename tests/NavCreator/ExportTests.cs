@@ -17,12 +17,14 @@ namespace Tests
         /// Opens the export from the Build menu, runs it with btnOK and returns the texts of the
         /// message boxes it shows.
         /// </summary>
-        static List<string> Export(NavigatorBuilder form, bool noAudio)
+        static List<string> Export(NavigatorBuilder form, bool noAudio, string name = null)
         {
             List<string> texts = null;
             RecorderTests.WhenShown<ExportForm>(() => Ui.Click(form, "tsmBuildNavigator"), export =>
             {
                 Ui.Get<CheckBox>(export, "chkNoAudioExport").Checked = noAudio;
+                if (name != null)
+                    Ui.Get<TextBox>(export, "txtNavigatorName").Text = name;
                 texts = Ui.Answer(DialogResult.OK, () =>
                 {
                     Ui.Get<Button>(export, "btnOK").PerformClick();
@@ -81,6 +83,17 @@ namespace Tests
             var systems = new Configuration(folder + "Systems.ini", false);
             Assert.Equal("0", systems.GetValue("Rally Test", "Scale"));
             Assert.Equal("22*x-4", systems.GetValue("Rally Test", "Difficulty"));
+
+            // The name typed in the export window names the folder; a wav the export would
+            // overwrite there is asked about first (not answered Yes here: nothing is exported).
+            Assert.Contains(Strings.NavigatorExported, Export(form, true, "Rally Two"));
+            Assert.True(File.Exists(exportPath + "/Rally-Two/codriver.ini"));
+            File.WriteAllText(exportPath + "/Rally-Two/codriver.wav", "old");
+            Assert.Contains(Export(form, false, "Rally Two"), t => t.StartsWith(Strings.FileExists.Split('{')[0]) && t.Replace('\\', '/').Contains("/Rally-Two/codriver.wav"));
+            Assert.Equal("old", File.ReadAllText(exportPath + "/Rally-Two/codriver.wav"));
+            // A failure inside the export is shown as an error.
+            Directory.Delete(work, true);
+            Assert.Contains(Export(form, true), t => t.StartsWith(Strings.Error + "\n"));
 
             project.Write("Name", "", "Project");
             Assert.Equal(new[] { Strings.NoProjectName }, Ui.Answer(DialogResult.OK, () => Ui.Click(form, "tsmBuildNavigator")));

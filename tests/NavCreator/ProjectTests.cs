@@ -121,6 +121,7 @@ namespace Tests
             Assert.Equal(new[] { global::NavCreator.Strings.ProjectSaved }, texts);
             Assert.True(File.Exists(Path.GetDirectoryName(project) + "/audio/clip.wav"));
             Assert.Equal("12", new IniFile(project).Read("AudioEngineCompensation", "Info"));
+            Assert.True(Guid.TryParse(new IniFile(project).Read("GUID", "Project"), out _));
             Assert.Equal("5", new IniFile(Path.ChangeExtension(project, ".not")).Read("ZeroDistance", "Style"));
             // A session ended by a crash after its save is not offered for recovery.
             form.Dispose();

@@ -106,6 +106,11 @@ namespace Tests
                     Click(recorder, "btnRedo");
                     saved = Current(recorder);
                     Assert.False(Ui.Get<Button>(recorder, "btnRedo").Enabled);
+                    // A save that fails is shown and keeps the recorder open.
+                    Directory.Delete(work);
+                    Assert.Single(Ui.Answer(DialogResult.OK, () => Click(recorder, "btnSave"), recorder));
+                    Assert.Equal(DialogResult.None, recorder.DialogResult);
+                    Directory.CreateDirectory(work);
                     Click(recorder, "btnSave");
                 });
                 Assert.Equal(saved, RulesTests.Samples(new MemoryStream(File.ReadAllBytes(work + "1.wav"))));
@@ -144,6 +149,15 @@ namespace Tests
                 Assert.Equal(300, Current(recorder).Length);
                 Click(recorder, "btnUndo");
                 Assert.Equal(1000, Current(recorder).Length);
+                // Insert starts no recording while the clip plays.
+                Click(recorder, "btnPlay");
+                Ui.Call(recorder, "VoiceRecorder_KeyDown", recorder, new KeyEventArgs(Keys.Insert));
+                var recording = recorder.IsRecording;
+                if (recording)
+                    Ui.Call(recorder, "VoiceRecorder_KeyDown", recorder, new KeyEventArgs(Keys.Insert));
+                var length = Current(recorder).Length;
+                Assert.False(recording);
+                Assert.Equal(1000, length);
                 recorder.Close();
             });
             Assert.Equal(300, RulesTests.Samples(new MemoryStream(File.ReadAllBytes(work + "1.wav"))).Length);

@@ -47,6 +47,8 @@ namespace Tests
             Assert.Equal(0.5, trimmed[4409], 2);
             // A sound that starts less than a fade before the end is kept too.
             Assert.NotEmpty(Samples(WavUtils.TrimSilence(Wav(Repeat(0, 1000).Concat(Repeat(0.5f, 100))), -20, 10)));
+            // An empty clip gives an empty clip.
+            Assert.Empty(Samples(WavUtils.TrimSilence(Wav(new float[0]), -20, 10)));
         }
 
         [Fact]
@@ -86,6 +88,10 @@ namespace Tests
             Assert.True(Notation.IsOpensOrTightens("tightens 2"));
             Assert.False(Notation.IsOpensOrTightens("opens"));
             Assert.False(Notation.IsOpensOrTightens("opens 2 long"));
+            Notation.BasicNotation.SetKeyValue(new EditableKeyValuePair<string, string>("Link2.Opens", "opens+"));
+            Notation.PrepareRegexes();
+            Assert.True(Notation.IsOpensOrTightens("opens+ 2"));
+            LoadShippedSymbols();
             Assert.True(Notation.IsDifficulty("12"));
             Assert.False(Notation.IsDifficulty("1a"));
             Notation.DifficultiesFollow = true;
@@ -104,6 +110,8 @@ namespace Tests
             Assert.Equal("left 3 into right 4", Notation.Adjust("3 left into 4 right", "Difficulty", "Direction", true));
             Assert.Equal("3 left long", Notation.Adjust("left 3 long", "Difficulty", "Direction", false));
             Assert.Equal("left3 into right2", Notation.AdjustCorner(Notation.GetSymbols("3left into 2right"), true));
+            // A leading link is a chunk boundary too.
+            Assert.Equal("into 3 and left", Notation.Adjust("into 3 and left", "Difficulty", "Direction", true));
         }
 
         [Fact]
@@ -137,8 +145,11 @@ namespace Tests
         }
 
         [Fact]
-        public void OverdriveCurveIsContinuousOddAndClipped()
+        public void OverdriveAndGainCurvesAreOddAndClipped()
         {
+            var gain = new GainPlugin { Gain = 2 };
+            Assert.Equal(new[] { 0.6f, 1, -0.6f, -1 }, new[] { 0.3f, 0.8f, -0.3f, -0.8f }.Select(gain.Transform));
+
             var overdrive = new OverdrivePlugin { Gain = 2 };
             Assert.Equal(0.68, overdrive.Transform(0.34f), 2);
             foreach (var knee in new[] { 1f / 3, 2f / 3 })

@@ -85,16 +85,16 @@ namespace Tests
 
         /// <summary>
         /// Runs the action, answering every modal window it opens (a message box, a dialog) with
-        /// the result; the texts of the message boxes are returned.
+        /// the result, but for the modal window kept; the texts of the message boxes are returned.
         /// </summary>
-        public static List<string> Answer(DialogResult result, Action action)
+        public static List<string> Answer(DialogResult result, Action action, Form kept = null)
         {
             var texts = new List<string>();
             using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != kept).ToList())
                     {
                         texts.Add(form.GetType().GetField("msgbox_text", Any)?.GetValue(form) as string ?? form.Text);
                         form.DialogResult = result;
