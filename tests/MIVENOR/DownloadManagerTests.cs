@@ -86,6 +86,10 @@ namespace Tests.MIVENOR
             File.WriteAllText(local, "vecchio");
             Assert.False(await _manager.DownloadFile("missing.txt", local));
             Assert.Equal("vecchio", File.ReadAllText(local));
+            // With no old file there is nothing to put back
+            var fresh = Path.Combine(_folder, "b.txt");
+            Assert.False(await _manager.DownloadFile("missing.txt", fresh));
+            Assert.False(File.Exists(fresh));
         }
 
         [Fact]
@@ -97,7 +101,7 @@ namespace Tests.MIVENOR
             var archive = Path.Combine(_folder, "pack.zip");
             using (var zip = ZipFile.Open(archive, ZipArchiveMode.Create))
             {
-                foreach (var name in new[] { "pack/a.wav", "pack/pack.ini" })
+                foreach (var name in new[] { "pack/a.wav", "pack/pack.ini", "leggimi.txt" })
                     using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
                         writer.Write(name);
             }
@@ -106,6 +110,8 @@ namespace Tests.MIVENOR
             Assert.True(await _manager.TryDownloadAndInstallZip("pack.zip", "pack.zip", _folder, "pack"));
             Assert.False(File.Exists(Path.Combine(pack, "old.txt")));
             Assert.Equal("pack/a.wav", File.ReadAllText(Path.Combine(pack, "a.wav")));
+            // Installing again overwrites the files outside the child folder too
+            Assert.True(await _manager.TryDownloadAndInstallZip("pack.zip", "pack.zip", _folder, "pack"));
 
             DownloadManager.UninstallZip(archive, _folder);
             Assert.False(File.Exists(Path.Combine(pack, "a.wav")));

@@ -86,6 +86,7 @@ namespace MIVENOR.Web
             try
             {
                 string backupFile = Path.GetTempFileName();
+                bool hadLocalFile = File.Exists(info.localFilePath);
                 string fileUrl = (!string.IsNullOrEmpty(WebRoot) ? string.Format("{0}/{1}", WebRoot, webFilePath) : webFilePath);
                 _tempFileNames?.Add(backupFile, backupFile);
 
@@ -94,7 +95,7 @@ namespace MIVENOR.Web
                 {
 
                     wc = new WebClientEx(Timeout);
-                    var completed = new AutoResetEvent(false);
+                    using var completed = new AutoResetEvent(false);
 
                     // The handlers are attached before the download starts, because a download that fails
                     // at once may complete before the next line runs.
@@ -117,7 +118,7 @@ namespace MIVENOR.Web
 
                     try
                     {
-                        if (File.Exists(info.localFilePath))
+                        if (hadLocalFile)
                         {
                             File.Copy(info.localFilePath, backupFile, true);
                         }
@@ -141,9 +142,13 @@ namespace MIVENOR.Web
 
                 if (File.Exists(backupFile))
                 {
+                    // The download empties the local file first: on failure the old one is put back, or the empty one removed
                     if (!info.success)
                     {
-                        File.Copy(backupFile, info.localFilePath, true);
+                        if (hadLocalFile)
+                            File.Copy(backupFile, info.localFilePath, true);
+                        else
+                            File.Delete(info.localFilePath);
                     }
 
                     File.Delete(backupFile);
@@ -241,13 +246,14 @@ namespace MIVENOR.Web
                 await Task.Run(() =>
                 {
                     wc = new WebClientEx(Timeout);
-                    var completed = new AutoResetEvent(false);
+                    using var completed = new AutoResetEvent(false);
 
                     wc.DownloadProgressChanged += info.onDownloadProgressChanged;
                     wc.DownloadFileCompleted += new AsyncCompletedEventHandler((s, e) =>
                     {
                         wc.Dispose();
                         info.success = e.Error == null;
+                        Exception error = e.Error;
 
                         // Unzip local file in destination directory
                         if (info.success)
@@ -256,18 +262,19 @@ namespace MIVENOR.Web
                             {
                                 InstallZip(tempFileName, info.localFolder, info.zipFormat, info.childFolder);
                             }
-                            catch(Exception)
+                            catch(Exception ex)
                             {
                                 info.success = false;
+                                error = ex;
                             }
                         }
 
                         info.progress?.Report(new DownloadProgressInfo()
                         {
-                            Message = (e.Error == null ? "Download completato" : e.Error.Message),
+                            Message = (error == null ? "Download completato" : error.Message),
                             LocalFile = null,
-                            Completed = e.Error == null,
-                            Errored = (e.Error != null)
+                            Completed = error == null,
+                            Errored = (error != null)
                         });
 
 
@@ -336,7 +343,21 @@ namespace MIVENOR.Web
 
             if (zipFormat == ZipFormat.Zip)
             {
-                ZipFile.ExtractToDirectory(sourceArchiveFileName, rootFolder);
+                // Entry by entry, to overwrite the files of an earlier installation; as in ZipFile.ExtractToDirectory,
+                // an entry that would land outside rootFolder stops the installation.
+                string rootPath = Path.GetFullPath(rootFolder + Path.DirectorySeparatorChar);
+                using (ZipArchive archive = ZipFile.OpenRead(sourceArchiveFileName))
+                {
+                    foreach (ZipArchiveEntry entry in archive.Entries)
+                    {
+                        string path = Path.GetFullPath(Path.Combine(rootPath, entry.FullName));
+                        if (!path.StartsWith(rootPath, StringComparison.OrdinalIgnoreCase))
+                            throw new IOException("Extracting " + entry.FullName + " would write outside " + rootFolder);
+                        Directory.CreateDirectory(Path.GetDirectoryName(path));
+                        if (entry.Name.Length > 0)
+                            entry.ExtractToFile(path, true);
+                    }
+                }
             }
             else if (zipFormat == ZipFormat.SevenZip)
             {
@@ -366,6 +387,9 @@ namespace MIVENOR.Web
         {
             string dir = Path.GetDirectoryName(localPath);
             string filePattern = StripUnicode(Path.GetFileName(localPath));
+            // A folder removed earlier has nothing left to delete
+            if (!Directory.Exists(dir))
+                return;
             foreach (var file in Directory.GetFiles(dir, filePattern))
             {
                 File.Delete(file);
