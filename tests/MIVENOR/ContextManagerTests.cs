@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using MIVENOR.Framework;
 using MIVENOR.Utils;
@@ -22,6 +23,9 @@ namespace Tests.MIVENOR
 
             [ConfigProperty, DefaultValue("Italiano")]
             public string Lingua { get => GetProperty<string>(nameof(Lingua)); set => SetProperty(nameof(Lingua), value); }
+
+            [ConfigProperty, DefaultValue(0.5)]
+            public double Volume { get => GetProperty<double>(nameof(Volume)); set => SetProperty(nameof(Volume), value); }
         }
 
         class DynamicSettings : DynamicContextManager
@@ -35,6 +39,9 @@ namespace Tests.MIVENOR
 
             [ConfigProperty(InitType.Set), DefaultValue(0.5)]
             public double Volume { get => GetIniProperty<double>(); set { SetIniProperty(value); Applied = value; } }
+
+            [ConfigProperty, DefaultValue(DayOfWeek.Monday)]
+            public DayOfWeek Giorno { get => GetIniProperty<DayOfWeek>(); set => SetIniProperty(value); }
         }
 
         [Fact]
@@ -48,12 +55,23 @@ namespace Tests.MIVENOR
         }
 
         [Fact]
+        public void ContextManagerSeedsDoubleDefaultInAnyCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+            try { Assert.Equal(0.5, new Settings(_ini).Volume); }
+            finally { CultureInfo.CurrentCulture = culture; }
+        }
+
+        [Fact]
         public void DynamicContextManagerDefaultThenSetValueInItsSection()
         {
             Assert.Equal(8080, new DynamicSettings(_ini).Port);
             new DynamicSettings(_ini).Port = 9000;
             Assert.Equal("9000", new IniFile(_ini).Read("Port", "Net"));
             Assert.Equal(9000, new DynamicSettings(_ini).Port);
+            new DynamicSettings(_ini).Giorno = DayOfWeek.Friday;
+            Assert.Equal(DayOfWeek.Friday, new DynamicSettings(_ini).Giorno);
         }
 
         [Fact]

@@ -34,12 +34,14 @@ namespace Tests.MIVENOR
             ini.Write("Count", (object)42, "Main");
             ini.Write("Gain", 1.5, "Main");
             ini.WriteBoolAs01("On", true, "Main");
+            ini.Write("Day", (object)DayOfWeek.Friday, "Main");
             ini.Write("Name", "Sostituito", "Main");
 
             Assert.Equal("Sostituito", ini.Read("name", "MAIN"));
             Assert.Equal(42, ini.Read<int>("Count", "Main"));
             Assert.Equal(1.5, ini.Read("Gain", typeof(double), "Main"));
             Assert.Equal("1", ini.Read("On", "Main"));
+            Assert.Equal(DayOfWeek.Friday, ini.Read("Day", typeof(DayOfWeek), "Main"));
             Assert.Null(ini.Read("Missing", "Main"));
             Assert.False(ini.KeyExists("Name", "Other"));
             // A failed conversion gives the raw text back from Read(Type) and throws from Read<T>.

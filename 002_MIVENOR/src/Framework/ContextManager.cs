@@ -64,8 +64,8 @@ namespace MIVENOR.Framework
             }
         }
         /// <summary>
-        /// Writes DefaultValue's ToString straight to the file, bypassing the cache and
-        /// notification. DefaultValue must be non-null.
+        /// Writes DefaultValue, formatted with the invariant culture as SetProperty does, straight to
+        /// the file, bypassing the cache and notification; a null DefaultValue is written empty.
         /// </summary>
         protected void CreatePersistentVariable(string prop, Type type)
         {
@@ -74,7 +74,7 @@ namespace MIVENOR.Framework
                 if (!Config.KeyExists(prop))
                 {
                     object value = GetType().GetProperty(prop).GetCustomAttribute<DefaultValueAttribute>().Value;
-                    Config.Write(prop, value.ToString());
+                    Config.Write(prop, Convert.ToString(value, CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -164,7 +164,7 @@ namespace MIVENOR.Framework
                 }
                 // Invariant formatting keeps a decimal point whatever the UI culture; 1.5 is
                 // written as "1.5" even where the comma is the decimal separator.
-                if (newValue?.GetType() == typeof(double))
+                else if (newValue?.GetType() == typeof(double))
                     ini.Write(prop, ((double)newValue).ToString(NumberFormatInfo.InvariantInfo), section);
                 else if (newValue?.GetType() == typeof(float))
                     ini.Write(prop, ((float)newValue).ToString(NumberFormatInfo.InvariantInfo), section);

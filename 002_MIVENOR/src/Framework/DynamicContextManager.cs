@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using MIVENOR.Utils;
@@ -172,16 +173,16 @@ namespace MIVENOR.Framework
             if (valueChanged)
             {
 
-                // int and uint are written through float. float and double keep their own
+                // int and uint are written as invariant integers. float and double keep their own
                 // overloads. Everything else uses ToString, and null is written as an empty
                 // string.
                 if (newValue is uint)
                 {
-                    ini.Write(propertyKey, (float)(uint)newValue, propertySection);
+                    ini.Write(propertyKey, ((uint)newValue).ToString(NumberFormatInfo.InvariantInfo), propertySection);
                 }
                 else if (newValue is int)
                 {
-                    ini.Write(propertyKey, (float)(int)newValue, propertySection);
+                    ini.Write(propertyKey, ((int)newValue).ToString(NumberFormatInfo.InvariantInfo), propertySection);
                 }
                 else if (newValue is float)
                 {

@@ -48,8 +48,8 @@ namespace MIVENOR.Utils
                 {
                     var keyValue = dataString.Split(new[] { '=' }, 2);
                     // Split with a limit of 2 keeps any further '=' in the value; a line without
-                    // '=' yields one part and throws here, and a repeated key throws on Add.
-                    dataKvp.Add(keyValue[0], keyValue[1]);
+                    // '=' yields one part and a null value, and a repeated key throws on Add.
+                    dataKvp.Add(keyValue[0], keyValue.Length > 1 ? keyValue[1] : null);
                 }
             }
             return dataKvp;
@@ -97,12 +97,13 @@ namespace MIVENOR.Utils
             {
                 foreach (string item in r)
                 {
-                    // A part with no '=' gives index -1, Substring throws, and the catch below
-                    // returns only the pairs read before it.
+                    // A part with no '=' is a key with a null value, as in GetKeyValuesPair; a
+                    // repeated key keeps its first value, as Read does.
                     var index = item.IndexOf('=', 0);
-                    var x0 = item.Substring(0, index);
-                    var x1 = item.Substring(index + 1, item.Length - x0.Length - 1);
-                    results.Add(x0, x1);
+                    var x0 = index < 0 ? item : item.Substring(0, index);
+                    var x1 = index < 0 ? null : item.Substring(index + 1, item.Length - x0.Length - 1);
+                    if (!results.ContainsKey(x0))
+                        results.Add(x0, x1);
                 }
             }
             catch (Exception)
@@ -167,8 +168,8 @@ namespace MIVENOR.Utils
             try
             {
                 // Invariant number format keeps '.' as the decimal point whatever the user's
-                // locale.
-                return Convert.ChangeType(s, type, CultureInfo.InvariantCulture.NumberFormat);
+                // locale. Convert.ChangeType cannot make an enum, so Enum.Parse reads its name.
+                return type.IsEnum ? Enum.Parse(type, s) : Convert.ChangeType(s, type, CultureInfo.InvariantCulture.NumberFormat);
             }
             catch
             {
@@ -182,7 +183,7 @@ namespace MIVENOR.Utils
         {
             string s = Read(Key, Section);
             // Unlike the Type overload this throws when conversion fails.
-            return (T)Convert.ChangeType(s, typeof(T), CultureInfo.InvariantCulture.NumberFormat);
+            return (T)(typeof(T).IsEnum ? Enum.Parse(typeof(T), s) : Convert.ChangeType(s, typeof(T), CultureInfo.InvariantCulture.NumberFormat));
         }
 
         public void Write(string Key, string Value, string Section = null)
