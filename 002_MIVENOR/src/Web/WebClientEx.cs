@@ -26,7 +26,7 @@ namespace MIVENOR.Web
         public WebClientEx(Uri address, int timeout = 60000)
         {
             _timeout = timeout;
-            GetWebRequest(address);
+            BaseAddress = address.AbsoluteUri;
         }
         #endregion
 

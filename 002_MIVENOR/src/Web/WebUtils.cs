@@ -15,7 +15,7 @@ namespace MIVENOR.Web
             }
 
             var uri = System.Uri.UnescapeDataString(url);
-            var filenameMatch = System.Text.RegularExpressions.Regex.Match(uri, @".*/");
+            var filenameMatch = System.Text.RegularExpressions.Regex.Match(uri, @"^[^?]*/");
             var queryIndex = uri.IndexOf('?');
             var filenameStart = filenameMatch.Value.Length;
             var fullLength = uri.Length;
