@@ -16,20 +16,23 @@ namespace MIVENOR.Utils
         [DllImport("kernel32.dll")]
         static extern int ResumeThread(IntPtr hThread);
 
+        [DllImport("kernel32.dll")]
+        static extern bool CloseHandle(IntPtr hObject);
+
         //! Suspende os threads de um processo
         public static void Suspend(Process process)
         {
             if (process == null) return;
             foreach (ProcessThread pThread in process.Threads)
             {
-                // Each handle from OpenThread is never closed here.
                 IntPtr pOpenThread = OpenThread(ThreadAccess.SUSPEND_RESUME, false, (uint)pThread.Id);
-                // Stops at the first thread that cannot be opened, leaving later threads
-                // untouched.
-                if (pOpenThread == IntPtr.Zero) { break; };
+                // A thread that has exited or cannot be opened is skipped; the later ones are still
+                // suspended.
+                if (pOpenThread == IntPtr.Zero) { continue; };
                 // Suspension counts stack, so each Suspend needs a matching Resume to let a thread
                 // run again.
                 SuspendThread(pOpenThread);
+                CloseHandle(pOpenThread);
             }
         }
 
@@ -40,8 +43,9 @@ namespace MIVENOR.Utils
             foreach (ProcessThread pThread in process.Threads)
             {
                 IntPtr pOpenThread = OpenThread(ThreadAccess.SUSPEND_RESUME, false, (uint)pThread.Id);
-                if (pOpenThread == IntPtr.Zero) { break; }
+                if (pOpenThread == IntPtr.Zero) { continue; }
                 ResumeThread(pOpenThread);
+                CloseHandle(pOpenThread);
             }
         }
     }
