@@ -70,6 +70,9 @@ namespace MIVENOR.WPF.Controls
             // null NewFocus also leaves _editing set.
             if (e.NewFocus != null && e.NewFocus.GetType() != typeof(ContextMenu) && e.NewFocus.GetType() != typeof(MenuItem))
             {
+                // The suggestion menu stays open by itself, so it closes with the edit.
+                if (_tagPrompter != null)
+                    _tagPrompter.IsOpen = false;
                 EndEdit?.Invoke(this, e);
                 _editing = false;
             }
@@ -106,15 +109,15 @@ namespace MIVENOR.WPF.Controls
 
 
         /// <summary>
-        /// n tokens joined by commas contain n-1 commas, so suggestions stop at MaxTokens+2 tokens;
-        /// MaxTokens 3 stops at 5 tokens (4 commas). MaxTokens 0 or less means no limit.
+        /// n tokens joined by commas contain n-1 commas, so suggestions stop at MaxTokens tokens;
+        /// MaxTokens 3 stops at 3 tokens (2 commas). MaxTokens 0 or less means no limit.
         /// </summary>
         private void OpenPrompter(TokenizingTextBox sender)
         {
             if (TokensSource == null) return;
             if (Tokens != null && MaxTokens > 0)
             {
-                if (Tokens.Count(c => c == ',') >= MaxTokens + 1) return;
+                if (Tokens.Length > 0 && Tokens.Count(c => c == ',') + 1 >= MaxTokens) return;
             }
             // The query is deferred and is enumerated again by Count and ElementAt. An empty
             // Partial matches every tag.
@@ -177,9 +180,10 @@ namespace MIVENOR.WPF.Controls
 
         private void CreatePrompterMenu(TokenizingTextBox sender, IEnumerable<string> promptedTags, Rect positionRect)
         {
-            // Detaching Click from the old items keeps stale menus from inserting tags.
+            // The old menu is closed, and detaching Click from its items keeps it from inserting tags.
             if (_tagPrompter != null)
             {
+                _tagPrompter.IsOpen = false;
                 foreach (MenuItem item in _tagPrompter.Items)
                 {
                     item.Click -= MenuItem_Click;
@@ -214,11 +218,11 @@ namespace MIVENOR.WPF.Controls
         }
 
         /// <summary>
-        /// With AllowDuplicates off, text already found in Tokens is not inserted.
+        /// With AllowDuplicates off, text already among the Tokens is not inserted.
         /// </summary>
         private void InsertToken(string text)
         {
-            if (!AllowDuplicates && Tokens != null && Tokens.Contains(text))
+            if (!AllowDuplicates && Tokens != null && Tokens.Split(',').Contains(text))
             {
                 return;
             }
@@ -285,15 +289,16 @@ namespace MIVENOR.WPF.Controls
 
 
         /// <summary>
-        /// Uses the first Run in the caret's paragraph ending with inputText. Only text after
-        /// inputText's first occurrence is kept; for run "x ba" and input "ba", cutIndex is 2+2=4,
-        /// leaving an empty run.
+        /// Uses the Run holding the caret when it ends with inputText, else the first Run in the
+        /// caret's paragraph that does. Only text after inputText's first occurrence is kept; for run
+        /// "x ba" and input "ba", cutIndex is 2+2=4, leaving an empty run.
         /// </summary>
         public void ReplaceTextWithToken(string inputText, object token)
         {
             var paragraph = this.CaretPosition.Paragraph;
             if (paragraph == null) return;
-            var run = paragraph.Inlines.FirstOrDefault(inline => { return inline is Run textRun && textRun.Text.EndsWith(inputText); }) as Run;
+            var run = (this.CaretPosition.Parent is Run caretRun && caretRun.Text.EndsWith(inputText) ? caretRun : null)
+                ?? paragraph.Inlines.FirstOrDefault(inline => { return inline is Run textRun && textRun.Text.EndsWith(inputText); }) as Run;
             if (run != null)
             {
                 var cc = CreateTokenContainer(token);
@@ -375,10 +380,10 @@ namespace MIVENOR.WPF.Controls
                 {
                     if (e.NewValue != null)
                     {
-                        // A first value (old null) always rebuilds. After that, only a value
-                        // differing from the document does, which stops CheckTagsChanged from
-                        // looping. A null value leaves the document unchanged.
-                        if (e.OldValue == null || !GetTokens().Equals(e.NewValue))
+                        // Only a value differing from the document rebuilds it, which stops
+                        // CheckTagsChanged from looping and keeps the text being typed. A null value
+                        // leaves the document unchanged.
+                        if (!GetTokens().Equals(e.NewValue))
                         {
                             var list = e.NewValue as string;
                             this.Document.Blocks.Clear();
