@@ -42,6 +42,9 @@ namespace Tests.MIVENOR
 
             [ConfigProperty, DefaultValue(DayOfWeek.Monday)]
             public DayOfWeek Giorno { get => GetIniProperty<DayOfWeek>(); set => SetIniProperty(value); }
+
+            [ConfigProperty, DefaultValue("Italiano")]
+            public string Lingua { get => GetIniProperty<string>(); set => SetIniProperty(value); }
         }
 
         [Fact]
@@ -67,6 +70,7 @@ namespace Tests.MIVENOR
         public void DynamicContextManagerDefaultThenSetValueInItsSection()
         {
             Assert.Equal(8080, new DynamicSettings(_ini).Port);
+            Assert.Equal("Italiano", new DynamicSettings(_ini).Lingua);
             new DynamicSettings(_ini).Port = 9000;
             Assert.Equal("9000", new IniFile(_ini).Read("Port", "Net"));
             Assert.Equal(9000, new DynamicSettings(_ini).Port);

@@ -111,6 +111,9 @@ namespace MIVENOR.Framework
                     {
                         // If user does not set value in ini
                         returnValue = ini.Read<T>(propertyKey, propertySection);
+                        // A missing string key reads as null, and takes DefaultValue as well.
+                        if (returnValue == null)
+                            returnValue = (T)Convert.ChangeType(info.GetCustomAttribute<DefaultValueAttribute>()?.Value, typeof(T));
                     }
                     catch
                     {
