@@ -81,8 +81,12 @@ namespace NavCreator
             // The label follows its clip to the clip's new tag.
             foreach (Control control in tagList.Controls)
             {
-                ListViewItem newTag = e.NewTag != null ? ((ListViewItem)control.Tag).ListView?.Items[e.NewTag] : null;
-                if (control.Name.Equals(e.FileName) && newTag != null)
+                if (!control.Name.Equals(e.FileName) || e.NewTag == null)
+                {
+                    continue;
+                }
+                ListViewItem newTag = ((ListViewItem)control.Tag).ListView?.Items[e.NewTag];
+                if (newTag != null)
                 {
                     control.Tag = newTag;
                     control.Text = newTag.Text;

@@ -156,11 +156,12 @@ namespace MIVENOR
                     // This splits at the first '=', so "a=b=c" gives key "a" and value "b=c".
                     var i = kv.IndexOf('=');
                     // A line without '=' is no pair, and a repeated key keeps its first value.
-                    if (i < 0 || dic.ContainsKey(kv.Substring(0, i)))
+                    if (i < 0)
                         continue;
                     var key = kv.Substring(0, i);
                     var value = kv.Substring(i + 1, kv.Length - key.Length - 1);
-                    dic.Add(key, value);
+                    if (!dic.ContainsKey(key))
+                        dic.Add(key, value);
                 }
             }
             catch (Exception)
