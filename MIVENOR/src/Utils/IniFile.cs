@@ -86,24 +86,24 @@ namespace MIVENOR.Utils
             return buildDictionary(result);
         }
 
-        Dictionary<string, string> buildDictionary(string s)
+        Dictionary<string, string> buildDictionary(string sectionData)
         {
             Dictionary<string, string> results = new Dictionary<string, string>();
 
             // The last two split parts are dropped as the empty tail left after the final
             // terminators.
-            string[] r = SplitNullTerminatedStrings(s);
+            string[] items = SplitNullTerminatedStrings(sectionData);
             try
             {
-                foreach (string item in r)
+                foreach (string item in items)
                 {
                     // A part with no '=' is a key with a null value, as in GetKeyValuesPair; a
                     // repeated key keeps its first value, as Read does.
                     var index = item.IndexOf('=', 0);
-                    var x0 = index < 0 ? item : item.Substring(0, index);
-                    var x1 = index < 0 ? null : item.Substring(index + 1, item.Length - x0.Length - 1);
-                    if (!results.ContainsKey(x0))
-                        results.Add(x0, x1);
+                    var key = index < 0 ? item : item.Substring(0, index);
+                    var value = index < 0 ? null : item.Substring(index + 1, item.Length - key.Length - 1);
+                    if (!results.ContainsKey(key))
+                        results.Add(key, value);
                 }
             }
             catch (Exception)
