@@ -126,7 +126,7 @@ namespace MIVENOR.Utils
         public string Read(string Key, string Section = null)
         {
             var RetVal = new StringBuilder(4096);
-            var v = GetPrivateProfileString(Section ?? DefaultName, Key, null, RetVal, 4096, Path);
+            GetPrivateProfileString(Section ?? DefaultName, Key, null, RetVal, 4096, Path);
             // An empty value and a missing key both come back as null.
             if (RetVal != null && (RetVal.Length > 0))
                 return RetVal.ToString();
@@ -188,35 +188,35 @@ namespace MIVENOR.Utils
 
         public void Write(string Key, string Value, string Section = null)
         {
-            var v = WritePrivateProfileString(Section ?? DefaultName, Key, Value, this.Path);
+            WritePrivateProfileString(Section ?? DefaultName, Key, Value, this.Path);
         }
 
         public void Write(string Key, object Value, string Section = null)
         {
-            var v = WritePrivateProfileString(Section ?? DefaultName, Key, Value.ToString(), this.Path);
+            WritePrivateProfileString(Section ?? DefaultName, Key, Value.ToString(), this.Path);
         }
 
         public void WriteBoolAs01(string Key, bool Value, string Section = null)
         {
             int Bool01 = Value ? 1 : 0;
-            var v = WritePrivateProfileString(Section ?? DefaultName, Key, Bool01.ToString(), this.Path);
+            WritePrivateProfileString(Section ?? DefaultName, Key, Bool01.ToString(), this.Path);
         }
 
         public void Write(string Key, double Value, string Section = null)
         {
             // Invariant format so Read with a numeric type parses the same text back.
-            var v = WritePrivateProfileString(Section ?? DefaultName, Key, Value.ToString(CultureInfo.InvariantCulture.NumberFormat), this.Path);
+            WritePrivateProfileString(Section ?? DefaultName, Key, Value.ToString(CultureInfo.InvariantCulture.NumberFormat), this.Path);
         }
 
         public void Write(string Key, float Value, string Section = null)
         {
-            var v = WritePrivateProfileString(Section ?? DefaultName, Key, Value.ToString(CultureInfo.InvariantCulture.NumberFormat), this.Path);
+            WritePrivateProfileString(Section ?? DefaultName, Key, Value.ToString(CultureInfo.InvariantCulture.NumberFormat), this.Path);
         }
 
         public void Write(string Key, DateTime Value, string Section = null)
         {
             // Written with the current culture, so reading it back depends on the same culture.
-            var v = WritePrivateProfileString(Section ?? DefaultName, Key, Value.ToString(), this.Path);
+            WritePrivateProfileString(Section ?? DefaultName, Key, Value.ToString(), this.Path);
         }
 
         // DeleteKey
@@ -249,7 +249,7 @@ namespace MIVENOR.Utils
         {
             // With no path the file is named after the entry assembly and resolved against the
             // current directory.
-            Path = new FileInfo(IniPath ?? DefaultName + ".ini").FullName.ToString();
+            Path = new FileInfo(IniPath ?? DefaultName + ".ini").FullName;
             if (File.Exists(Path))
             {
                 if (File.GetAttributes(Path).HasFlag(FileAttributes.ReadOnly))
