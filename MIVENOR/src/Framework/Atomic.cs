@@ -6,11 +6,11 @@ namespace MIVENOR.Framework
     //! Atomic values
     public class Atomic<T>
     {
-        private T o;
+        private T _value;
 
         public Atomic(T initialValue)
         {
-            o = initialValue;
+            _value = initialValue;
         }
 
         /// <summary>
@@ -25,14 +25,14 @@ namespace MIVENOR.Framework
                 // this lock.
                 lock (this)
                 {
-                    return this.o;
+                    return this._value;
                 }
             }
             set 
             {
                 lock (this)
                 {
-                    this.o = value;
+                    this._value = value;
                 }
             }
         }
