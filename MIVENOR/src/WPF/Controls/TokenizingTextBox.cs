@@ -337,10 +337,8 @@ namespace MIVENOR.WPF.Controls
         {
             get
             {
-                var lbeh = CaretPosition.GetTextInRun(LogicalDirection.Backward);
-                var left = lbeh;
-                var radh = CaretPosition.GetTextInRun(LogicalDirection.Forward);
-                var right = radh;
+                var left = CaretPosition.GetTextInRun(LogicalDirection.Backward);
+                var right = CaretPosition.GetTextInRun(LogicalDirection.Forward);
                 return (left + right).Trim();
             }
         }
@@ -348,10 +346,8 @@ namespace MIVENOR.WPF.Controls
         {
             get
             {
-                var lbeh = CaretPosition.GetTextInRun(LogicalDirection.Backward);
-                var left = lbeh;
-                var radh = CaretPosition.GetTextInRun(LogicalDirection.Forward);
-                var right = radh;
+                var left = CaretPosition.GetTextInRun(LogicalDirection.Backward);
+                var right = CaretPosition.GetTextInRun(LogicalDirection.Forward);
                 return (left + right);
             }
         }
