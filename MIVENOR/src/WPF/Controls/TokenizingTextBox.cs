@@ -280,10 +280,10 @@ namespace MIVENOR.WPF.Controls
 
         private void CheckTagsChanged()
         {
-            var t = GetTokens();
+            var tokens = GetTokens();
             // The callback then finds the document already equal to the value and does not rebuild
             // it.
-            if (!t.Equals(Tokens)) Tokens = t;
+            if (!tokens.Equals(Tokens)) Tokens = tokens;
         }
 
 
@@ -301,8 +301,8 @@ namespace MIVENOR.WPF.Controls
                 ?? paragraph.Inlines.FirstOrDefault(inline => { return inline is Run textRun && textRun.Text.EndsWith(inputText); }) as Run;
             if (run != null)
             {
-                var cc = CreateTokenContainer(token);
-                paragraph.Inlines.InsertBefore(run, cc);
+                var container = CreateTokenContainer(token);
+                paragraph.Inlines.InsertBefore(run, container);
 
                 if (run.Text == inputText)
                     paragraph.Inlines.Remove(run);
@@ -318,13 +318,13 @@ namespace MIVENOR.WPF.Controls
 
         private InlineUIContainer CreateTokenContainer(object token)
         {
-            var cc = new ContentPresenter()
+            var presenter = new ContentPresenter()
             {
                 Content = token,
                 ContentTemplate = TokenTemplate,
                 Tag = string.Empty
             };
-            var container = new InlineUIContainer(cc);
+            var container = new InlineUIContainer(presenter);
             container.BaselineAlignment = BaselineAlignment.TextBottom;
 
             return container;
