@@ -59,12 +59,12 @@ namespace MIVENOR.WPF.Controls
             this.TextChanged += OnTokenTextChanged;
             this.KeyUp += TokenizingTextBox_KeyUp;
             this.PreviewKeyDown += TokenizingTextBox_PreviewKeyDown;
-            this.GotKeyboardFocus += TokenizingTextBox_PreviewGotKeyboardFocus;
-            this.LostKeyboardFocus += TokenizingTextBox_PreviewLostKeyboardFocus;
+            this.GotKeyboardFocus += TokenizingTextBox_GotKeyboardFocus;
+            this.LostKeyboardFocus += TokenizingTextBox_LostKeyboardFocus;
         }
         #endregion
         bool _editing = false;
-        private void TokenizingTextBox_PreviewLostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        private void TokenizingTextBox_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
             // Focus moving into the suggestion menu or one of its items does not end the edit. A
             // null NewFocus also leaves _editing set.
@@ -78,7 +78,7 @@ namespace MIVENOR.WPF.Controls
             }
         }
 
-        private void TokenizingTextBox_PreviewGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        private void TokenizingTextBox_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
             // The guard keeps BeginEdit to once per edit, even when focus returns from the menu.
             if (!_editing)
