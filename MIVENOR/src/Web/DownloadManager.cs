@@ -65,13 +65,11 @@ namespace MIVENOR.Web
         /// <returns>A Task that resolves to true if the download was successfull, otherwise false.</returns>
         public async Task<bool> DownloadFile(string webFilePath, string localFilePath, IProgress<DownloadProgressInfo> progress = null)
         {
-            bool success = false;
-
             var info = new DownloadState
             {
                 localFilePath = localFilePath,
                 progress = progress,
-                success = success,
+                success = false,
                 onDownloadProgressChanged = new System.Net.DownloadProgressChangedEventHandler((s, e) =>
                 {
                     progress?.Report(new DownloadProgressInfo()
@@ -215,15 +213,13 @@ namespace MIVENOR.Web
         /// <returns>A Task that resolves to true if the download was successfull, otherwise false.</returns>
         private async Task<bool> DownloadAndInstallZip(string webFilePath, string localFolder, string childFolder, ZipFormat zipFormat = ZipFormat.Zip, IProgress<DownloadProgressInfo> progress = null)
         {
-            bool success = false;
-
             var info = new DownloadState
             {
                 localFolder = localFolder,
                 zipFormat = zipFormat,
                 childFolder = childFolder,
                 progress = progress,
-                success = success,
+                success = false,
                 onDownloadProgressChanged = new System.Net.DownloadProgressChangedEventHandler((s, e) =>
                 {
                     progress?.Report(new DownloadProgressInfo()
