@@ -397,14 +397,14 @@ namespace MIVENOR.Web
         {
             using (var archive = ZipFile.OpenRead(archivePath))
             {
-                foreach (var ent in archive.Entries)
+                foreach (var entry in archive.Entries)
                 {
-                    var fn = ent.FullName;
+                    var entryName = entry.FullName;
 
-                    if (fn.EndsWith("/"))
+                    if (entryName.EndsWith("/"))
                         continue;
 
-                    var localPath = string.Format(@"{0}\{1}", rootFolder, fn.Replace('/', '\\'));
+                    var localPath = string.Format(@"{0}\{1}", rootFolder, entryName.Replace('/', '\\'));
 
                     if (Path.GetExtension(localPath).Equals(".ini", StringComparison.InvariantCultureIgnoreCase))
                         continue;
