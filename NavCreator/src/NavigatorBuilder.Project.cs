@@ -387,10 +387,10 @@ namespace NavCreator {
 			tagItem.ImageKey = imageKey;
 		}
 
-		private void RemoveMark(ListViewItem itemByName) {
-			if (itemByName == null)
+		private void RemoveMark(ListViewItem tagItem) {
+			if (tagItem == null)
 				return;
-			int refCount = Convert.ToInt32(itemByName.SubItems[1].Text);
+			int refCount = Convert.ToInt32(tagItem.SubItems[1].Text);
 			string imageKey;
 			switch (refCount) {
 				case 0:
@@ -403,8 +403,8 @@ namespace NavCreator {
 					imageKey = "tag2ok";
 					break;
 			}
-			itemByName.ImageKey = imageKey;
-			_project.DeleteKey(itemByName.Name, "ImageKeys");
+			tagItem.ImageKey = imageKey;
+			_project.DeleteKey(tagItem.Name, "ImageKeys");
 		}
 
 		private void MarkTagAsNotOk(string tagKey) {
@@ -468,8 +468,7 @@ namespace NavCreator {
 		}
 
 		private void ClearNotation() {
-			foreach (string key in _tagList.GetKeyValuesPair("Notation").Keys) {
-				string notationKey = key;
+			foreach (string notationKey in _tagList.GetKeyValuesPair("Notation").Keys) {
 				if (!_notation.Any(kv => kv.Key.Equals(notationKey)))
 					_tagList.DeleteKey(notationKey, "Notation");
 			}

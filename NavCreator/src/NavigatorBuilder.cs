@@ -298,12 +298,12 @@ namespace NavCreator
 
         public ListViewGroup GetGroupFromPoint(Point p)
         {
-            var lv = new LVHITTESTINFO() { pt_x = p.X, pt_y = p.Y };
+            var hitTestInfo = new LVHITTESTINFO() { pt_x = p.X, pt_y = p.Y };
             // The hit test reports a group header with a one-based value, so it is shifted down by
             // one and clamped to the valid range. Example: idx 3 picks Groups[2], and idx 0 falls
             // back to Groups[0]. An idx beyond the last group picks the last group.
-            var idx = SendMessage(lvTags.Handle, LVM_HITTEST, -1, ref lv);
-            if (idx != -1 && (lv.flags & LVHT_EX_GROUP_HEADER) > 0)
+            var idx = SendMessage(lvTags.Handle, LVM_HITTEST, -1, ref hitTestInfo);
+            if (idx != -1 && (hitTestInfo.flags & LVHT_EX_GROUP_HEADER) > 0)
             {
                 // The index is bounded on both sides, so a header hit never indexes outside
                 // lvTags.Groups, even when the returned value does not match the current group
@@ -576,14 +576,14 @@ namespace NavCreator
         {
             try
             {
-                var list = SoundProcessor.GetAudioSources();
+                var sources = SoundProcessor.GetAudioSources();
                 tsbAudioSource.Items.Clear();
-                foreach (var l in list)
+                foreach (var source in sources)
                 {
                     // Only devices that accept 16-bit mono 44.1 kHz input are listed.
-                    if (l.SupportsWaveFormat(SupportedWaveFormat.WAVE_FORMAT_4M16))
+                    if (source.SupportsWaveFormat(SupportedWaveFormat.WAVE_FORMAT_4M16))
                     {
-                        tsbAudioSource.Items.Add(l.ProductName);
+                        tsbAudioSource.Items.Add(source.ProductName);
                     }
                 }
 
@@ -611,7 +611,7 @@ namespace NavCreator
                 Cursor.Current = Cursors.WaitCursor;
                 // Items are collected in a detached list and added in a single AddRange, which
                 // keeps per-item refresh out of the loop.
-                var lv = new List<ListViewItem>();
+                var items = new List<ListViewItem>();
                 foreach (var group in tagList.Keys.Keys)
                 {
                     // Skip reserved sections
@@ -622,16 +622,16 @@ namespace NavCreator
 
                     // Each non-reserved section becomes a group whose key and header are both the
                     // section name.
-                    var lvgr = new ListViewGroup(group, group);
+                    var listViewGroup = new ListViewGroup(group, group);
                     // Tags are sorted by their displayed value, not by their key.
-                    var qkv = tagList.Keys[group].OrderBy(t => t.Value);
-                    lvTags.Groups.Add(lvgr);
-                    foreach (var keyVal in qkv)
+                    var sortedTags = tagList.Keys[group].OrderBy(t => t.Value);
+                    lvTags.Groups.Add(listViewGroup);
+                    foreach (var keyVal in sortedTags)
                     {
                         // Column layout: text is the tag value, subitem 1 is the reference count
                         // (starting at 0), and subitem 2 is the key. The item Name is the key, so
                         // lookups by key work.
-                        var lvi = new ListViewItem(lvgr) { Text = keyVal.Value, SubItems = { "0" } };
+                        var lvi = new ListViewItem(listViewGroup) { Text = keyVal.Value, SubItems = { "0" } };
                         lvi.SubItems.Add(keyVal.Key);
                         lvi.Name = keyVal.Key;
                         lvi.ImageKey = "tag";
@@ -639,13 +639,13 @@ namespace NavCreator
                         // because the same value can appear in more than one group.
                         lvi.Tag = group + "." + keyVal.Value;
 
-                        lv.Add(lvi);
+                        items.Add(lvi);
                     }
                 }
 
                 // Any exception leaves the list partly filled or empty, and is shown. The finally
                 // block always restores the cursor and ends the update.
-                lvTags.Items.AddRange(lv.ToArray());
+                lvTags.Items.AddRange(items.ToArray());
             }
             catch (Exception ex)
             {
@@ -687,7 +687,7 @@ namespace NavCreator
                 // WorkPath ends with a backslash, so file names can be appended to it directly.
                 WorkPath = path + "\\work\\";
 
-                var name_ = _project.Read("Name", "Project");
+                var navigatorName = _project.Read("Name", "Project");
 
                 LoadProjectInfo();
                 LoadFilesAndTags();
@@ -700,8 +700,7 @@ namespace NavCreator
 
                 EnableProjectControls(true);
 
-                var windowTitle = name_;
-                Text = Assembly.GetExecutingAssembly().GetName().Name + " - " + windowTitle;
+                Text = Assembly.GetExecutingAssembly().GetName().Name + " - " + navigatorName;
                 // The project path is recorded as the most recently used one only after every load
                 // step has succeeded. Any exception before this point skips it and shows the
                 // message instead.
