@@ -255,7 +255,7 @@ namespace NavCreator
 
 			string[] wavFiles = Directory.GetFiles(projectDirectory + @"\work", "*.wav");
 
-			double totalLenght = 0.0;
+			double totalLength = 0.0;
 
 			// RunWorkerCompleted treats a null Result as success; any Exception placed here is
 			// reported with its stack trace instead.
@@ -299,26 +299,26 @@ namespace NavCreator
 						// The project keys voice entries by the MD5 hash of the clip's file name
 						// without extension, so renaming a clip in the work folder detaches it
 						// from its entry.
-						var fastVoiceId = Hashing.MD5Hash(Path.GetFileNameWithoutExtension(file));
+						var voiceId = Hashing.MD5Hash(Path.GetFileNameWithoutExtension(file));
 						// Set selects the index section: 0 for "Voices", 1 for "VoicesFast", 2 for
 						// "VoicesFaster". Lookups stop at the first non-empty entry, so a clip
 						// listed in several sections is indexed only under the first.
 						var set = 0;
-						var voicePath = _project.Read(fastVoiceId, "Voices");
+						var tagKey = _project.Read(voiceId, "Voices");
 
-						if (string.IsNullOrEmpty(voicePath))
+						if (string.IsNullOrEmpty(tagKey))
 						{
-							voicePath = _project.Read(fastVoiceId, "VoicesFast");
+							tagKey = _project.Read(voiceId, "VoicesFast");
 							set = 1;
 						}
 
-						if (string.IsNullOrEmpty(voicePath))
+						if (string.IsNullOrEmpty(tagKey))
 						{
-							voicePath = _project.Read(fastVoiceId, "VoicesFaster");
+							tagKey = _project.Read(voiceId, "VoicesFaster");
 							set = 2;
 						}
 
-						if (!string.IsNullOrEmpty(voicePath))
+						if (!string.IsNullOrEmpty(tagKey))
 						{
 							WaveFileReader sourceReader;
 							if (chkExportProcessed.Checked)
@@ -344,15 +344,15 @@ namespace NavCreator
 									nRead += currSample.Length;
 								}   
 
-								string tagStartValue = $"{{Start: {totalLenght}, Length: {reader.SampleCount}}}";
+								string tagStartValue = $"{{Start: {totalLength}, Length: {reader.SampleCount}}}";
 								// Start is the sum of SampleCount of every earlier indexed clip,
 								// in mono 44.1 kHz samples; clips of 2000 and 3000 samples give
 								// Start 0 and 2000 for the first two, then 5000 for the third.
 								// Clips with no voice entry are skipped and add nothing, so
 								// offsets stay contiguous.
-								totalLenght += reader.SampleCount;
-								configOut.SetValue("Set " + set, voicePath, tagStartValue);
-								tagsWithAudio.Add(voicePath);
+								totalLength += reader.SampleCount;
+								configOut.SetValue("Set " + set, tagKey, tagStartValue);
+								tagsWithAudio.Add(tagKey);
 								reader.Close();
 							}
 						}
@@ -440,15 +440,15 @@ namespace NavCreator
 			foreach (string group in _tagList.Keys.Keys)
 				if (!Notation.IsReservedGroup(group))
 				{
-					Dictionary<string, string> dic = _tagList.Keys[group];
-					foreach (string name in dic.Keys)
-						if (tagsWithAudio.Contains(name))
+					Dictionary<string, string> tags = _tagList.Keys[group];
+					foreach (string tagKey in tags.Keys)
+						if (tagsWithAudio.Contains(tagKey))
 						{
 							// Group and name go through JsonConvert.ToString so quotes and special
 							// characters stay valid inside the brace value.
 							string val = string.Format("{{Group: {0}, Name: {1}}}", JsonConvert.ToString(group),
-							                           JsonConvert.ToString(dic[name]));
-							configOut.SetValue("TagList", name, val);
+							                           JsonConvert.ToString(tags[tagKey]));
+							configOut.SetValue("TagList", tagKey, val);
 						}
 				}
 
@@ -471,8 +471,8 @@ namespace NavCreator
 				if (!notation.ContainsKey("Tip.Dissolve"))
 					notation["Tip.Dissolve"] = val_dissolve + "!";
 
-				foreach (var group in notation)
-					configOut.SetValue("Notation", group.Key, group.Value);
+				foreach (var symbol in notation)
+					configOut.SetValue("Notation", symbol.Key, symbol.Value);
 			}
 
 			var syntax = _tagList.Keys["Syntax"];
@@ -501,7 +501,7 @@ namespace NavCreator
 			var dialectInfo = _project.Read("Dialect", "Info");
 
 			var authorName = _project.Read("AuthorName", "Info");
-			var auhorNation = _project.Read("AuthorNation", "Info");
+			var authorNation = _project.Read("AuthorNation", "Info");
 			var authorEmail = _project.Read("AuthorEmail", "Info");
 			var authorSite = _project.Read("AuthorWebsite", "Info");
 			var verMin = _project.Read("VersionMinor", "Info");
@@ -519,7 +519,7 @@ namespace NavCreator
 				configOut.SetValue("Info", "Dialect", dialectInfo);
 
 				configOut.SetValue("Info", "AuthorName", authorName);
-				configOut.SetValue("Info", "AuthorNation", auhorNation);
+				configOut.SetValue("Info", "AuthorNation", authorNation);
 				configOut.SetValue("Info", "AuthorEmail", authorEmail);
 				configOut.SetValue("Info", "AuthorWebsite", authorSite);
 				configOut.SetValue("Info", "VersionMajor", verMaj);
@@ -545,11 +545,11 @@ namespace NavCreator
 			scale = (scale=="3")?"0":"3";
 			// The lookup goes from strictest to loosest: all settings, then scale with easiest and
 			// hardest, then scale only. The first system section in file order that matches wins.
-			bool success = GetDifficultyToAngleFormulas1(scale, easiest, hardest, useHairpins, useSquares, useSlights, out diff, out angle);
+			bool success = GetDifficultyToAngleFormulasByAllSettings(scale, easiest, hardest, useHairpins, useSquares, useSlights, out diff, out angle);
 			if (!success)
-				success = GetDifficultyToAngleFormulas2(scale, easiest, hardest, out diff, out angle);
+				success = GetDifficultyToAngleFormulasByScaleAndRange(scale, easiest, hardest, out diff, out angle);
 			if (!success)
-				success = GetDifficultyToAngleFormulas3(scale, out diff, out angle);
+				success = GetDifficultyToAngleFormulasByScale(scale, out diff, out angle);
 			// When no system matches, diff and angle stay null and are still written; the message
 			// is only shown to the user, on the window's thread.
 			if (!success)
@@ -580,7 +580,7 @@ namespace NavCreator
 		/// Gets the formulas by matching all settings to a configuration
 		/// </summary>
 		/// <returns>True on success.</returns>
-		private bool GetDifficultyToAngleFormulas1(string scale, string easiest, string hardest, string useHairpins, string useSquares,
+		private bool GetDifficultyToAngleFormulasByAllSettings(string scale, string easiest, string hardest, string useHairpins, string useSquares,
 			         string useSlights, out string difficulty2AngleFormula, out string angle2DifficultyFormula)
 		{
 			foreach (string systemName in _systems.ReadSections())
@@ -607,7 +607,7 @@ namespace NavCreator
 		/// Gets the formulas by matching scale, easiest and hardest.
 		/// </summary>
 		/// <returns>True on success.</returns>
-		private bool GetDifficultyToAngleFormulas2(string scale, string easiest, string hardest, 
+		private bool GetDifficultyToAngleFormulasByScaleAndRange(string scale, string easiest, string hardest, 
 							 out string difficulty2AngleFormula, out string angle2DifficultyFormula)
 		{
 			foreach (string systemName in _systems.ReadSections())
@@ -631,8 +631,8 @@ namespace NavCreator
 		/// Gets the formulas by matching scale only.
 		/// </summary>
 		/// <returns>True on success.</returns>
-		private bool GetDifficultyToAngleFormulas3(string scale,
-		                                           out string difficulty2AngleFormula, out string angle2DifficultyFormula)
+		private bool GetDifficultyToAngleFormulasByScale(string scale,
+		                                                 out string difficulty2AngleFormula, out string angle2DifficultyFormula)
 		{
 			foreach (string systemName in _systems.ReadSections())
 			{
