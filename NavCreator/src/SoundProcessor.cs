@@ -14,7 +14,7 @@ namespace NavCreator
 {
     static class SoundProcessor
     {
-        static IniFile _config;
+        static IniFile _project;
         static ListView _lvGUI;
 
         public static event EventHandler SettingsChanged;
@@ -24,12 +24,12 @@ namespace NavCreator
         /// <summary>
         /// Inizializzazione.
         /// </summary>
-        public static void Init(IniFile config, ListView lvGUI)
+        public static void Init(IniFile project, ListView lvGUI)
         {
             // Init starts from an empty chain, and the list view gets its "IN" row here before
             // LoadEffectsChain appends after it.
             _theEffectsChain = new EffectsChain();
-            _config = config;
+            _project = project;
             _lvGUI = lvGUI;
             // Aggiungi in primo luogo Input come fosse un plugin.
             ListViewItem lvi = new ListViewItem();
@@ -67,9 +67,9 @@ namespace NavCreator
                 {
                     // The cast throws for a Tag that is not an EffectPlugin and the empty catch
                     // drops that item, so the "IN" row and foreign tags never reach the chain.
-                    EffectPlugin ie = (EffectPlugin)lvi.Tag;
-                    if (ie != null)
-                        chain.Add(ie);
+                    EffectPlugin plugin = (EffectPlugin)lvi.Tag;
+                    if (plugin != null)
+                        chain.Add(plugin);
                 }
                 catch { }
             }
@@ -103,17 +103,17 @@ namespace NavCreator
             // to.
             if (_lvGUI != null)
             {
-                EffectPlugin ie = CreateEffectPluginInstance(className);
-                if (ie == null)
+                EffectPlugin plugin = CreateEffectPluginInstance(className);
+                if (plugin == null)
                     return;
-                ie.ImageKey = effect.ImageKey;
-                ie.SettingsSaved += Plugin_SettingsSaved;
-                ie.SettingsChanged += Plugin_SettingsChanged;
-                ie.Name = effect.Text;
-                ie.ParentForm = _lvGUI.FindForm();
-                ie.Enabled = true;
-                effect.Tag = ie;
-                effect.Checked = ie.Enabled;
+                plugin.ImageKey = effect.ImageKey;
+                plugin.SettingsSaved += Plugin_SettingsSaved;
+                plugin.SettingsChanged += Plugin_SettingsChanged;
+                plugin.Name = effect.Text;
+                plugin.ParentForm = _lvGUI.FindForm();
+                plugin.Enabled = true;
+                effect.Tag = plugin;
+                effect.Checked = plugin.Enabled;
                 // Saving at once rewrites the whole section and rebuilds the chain, so the new
                 // effect is live right away.
                 SaveEffectsChain();
@@ -151,7 +151,7 @@ namespace NavCreator
             string section = "AudioProcessing";
             // Each key in the section holds one effect as a JSON object with Plugin, Name,
             // ImageKey, Settings and Enabled fields.
-            Dictionary<string, string> chain = _config.ReadKeysInSection(section);
+            Dictionary<string, string> chain = _project.ReadKeysInSection(section);
             try
             {
                 foreach (KeyValuePair<string, string> kvp in chain) // Ogni effetto ha un suo blocco associato
@@ -160,20 +160,20 @@ namespace NavCreator
                     // Name falls back to "?" and Enabled to true when the field is absent; a
                     // missing Plugin field leaves no usable class name.
                     JObject jsettings = Newtonsoft.Json.Linq.JObject.Parse(kvp.Value);
-                    EffectPlugin ie = CreateEffectPluginInstance((string)jsettings["Plugin"]);
-                    if (ie == null)
+                    EffectPlugin plugin = CreateEffectPluginInstance((string)jsettings["Plugin"]);
+                    if (plugin == null)
                         continue;
-                    ie.Name = (string)(jsettings["Name"] ?? "?");
-                    ie.ImageKey = (string)jsettings["ImageKey"];
-                    ie.JsonSettings = (jsettings["Settings"] ?? "").ToString();
-                    ie.SettingsSaved += Plugin_SettingsSaved;
-                    ie.Enabled = (bool)(jsettings["Enabled"] ?? true);
-                    ie.SettingsChanged += Plugin_SettingsChanged;
-                    ie.ParentForm = _lvGUI.FindForm() ;
-                    lvi.Tag = ie;
-                    lvi.Text = ie.Name;
-                    lvi.ImageKey = ie.ImageKey;
-                    lvi.Checked = ie.Enabled;
+                    plugin.Name = (string)(jsettings["Name"] ?? "?");
+                    plugin.ImageKey = (string)jsettings["ImageKey"];
+                    plugin.JsonSettings = (jsettings["Settings"] ?? "").ToString();
+                    plugin.SettingsSaved += Plugin_SettingsSaved;
+                    plugin.Enabled = (bool)(jsettings["Enabled"] ?? true);
+                    plugin.SettingsChanged += Plugin_SettingsChanged;
+                    plugin.ParentForm = _lvGUI.FindForm() ;
+                    lvi.Tag = plugin;
+                    lvi.Text = plugin.Name;
+                    lvi.ImageKey = plugin.ImageKey;
+                    lvi.Checked = plugin.Enabled;
                     // Inserting at Count appends, so effects keep the order their keys come back
                     // from the section.
                     _lvGUI.Items.Insert(_lvGUI.Items.Count, lvi);
@@ -199,17 +199,17 @@ namespace NavCreator
             string section = "AudioProcessing";
             // The whole section is cleared first so that effects removed from the list leave no
             // stale keys behind.
-            _config.DeleteSection(section);
+            _project.DeleteSection(section);
             var coll = _lvGUI.Items;
             for (int n = 0; n < coll.Count; ++n)
             {
                 ListViewItem lvi = _lvGUI.Items[n];
                 if (lvi.Tag != null)
                 {
-                    EffectPlugin ep = (EffectPlugin)lvi.Tag;
+                    EffectPlugin plugin = (EffectPlugin)lvi.Tag;
                     // Keys are the list positions, e.g. "1" and "2" with "IN" at 0, so the saved
                     // order matches the list view order.
-                    _config.Write(coll.IndexOf(lvi).ToString(), ep.JsonConfig, section);
+                    _project.Write(coll.IndexOf(lvi).ToString(), plugin.JsonConfig, section);
                 }
             }
             MakeEffectsChain(); // Riinizializza la catena di trasformazione con gli effetti ora aggiunti.
