@@ -120,7 +120,6 @@ namespace NavCreator
         private void txtPhrase_DragDrop(object sender, DragEventArgs e)
         {
             ListViewItem item = (e.Data.GetData(e.Data.GetFormats()[0]) as ListView.SelectedListViewItemCollection)[0];
-            string tag = item.Text;
         }
 
         /// <summary>
@@ -133,19 +132,19 @@ namespace NavCreator
             List<string> wavFiles = new List<string>();
             foreach (Control label in tagList.Controls)
             {
-                ListViewItem listItem = (ListViewItem)label.Tag;
-                ListViewItem listItemClean = _editor.GetFileItem(listItem.Name, NavigatorBuilder.GetVoicesSection(0));
-                ListViewItem listItemProcessed = _editor.GetFileItem(listItem.Name, NavigatorBuilder.GetVoicesSection(1));
+                ListViewItem tagItem = (ListViewItem)label.Tag;
+                ListViewItem cleanFileItem = _editor.GetFileItem(tagItem.Name, NavigatorBuilder.GetVoicesSection(0));
+                ListViewItem fastFileItem = _editor.GetFileItem(tagItem.Name, NavigatorBuilder.GetVoicesSection(1));
                 // Every word needs an entry in voices section 0. Only the section 1 entry may be
-                // missing, and then the clean tag name is used.
-                string tagClean = listItemClean.SubItems[0].Text;
-                string tagProcessed = listItemProcessed != null ? listItemProcessed.SubItems[0].Text : tagClean;
+                // missing, and then the clean file name is used.
+                string cleanName = cleanFileItem.SubItems[0].Text;
+                string fastName = fastFileItem != null ? fastFileItem.SubItems[0].Text : cleanName;
                 // WorkPath is joined without a separator, so it has to end with one.
-                string cleanFile = _editor.WorkPath + tagClean + ".wav";
-                string processedFile = _editor.WorkPath + tagProcessed + ".wav";                
-                if(chkFastVersion.Checked && File.Exists(processedFile))
+                string cleanFile = _editor.WorkPath + cleanName + ".wav";
+                string fastFile = _editor.WorkPath + fastName + ".wav";                
+                if(chkFastVersion.Checked && File.Exists(fastFile))
                 {
-                    wavFiles.Add(processedFile);
+                    wavFiles.Add(fastFile);
                     continue;
                 }
                 wavFiles.Add(cleanFile);
@@ -259,9 +258,8 @@ namespace NavCreator
         /// </summary>
         private void tagList_DragEnter(object sender, DragEventArgs e)
         {
-            var sender2 = e.Data.GetData(e.Data.GetFormats()[0]);
-            var type = e.Data.GetType();
-            if(sender2.GetType() == typeof(ListViewItem))
+            var data = e.Data.GetData(e.Data.GetFormats()[0]);
+            if(data.GetType() == typeof(ListViewItem))
             {
                 e.Effect = DragDropEffects.Move;
                 return;
