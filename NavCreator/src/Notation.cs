@@ -82,11 +82,10 @@ namespace NavCreator
         public static List<Symbol> GetSymbols(string input)
         {
             // Tokens are split on single spaces only; tabs and newlines stay inside tokens.
-            string[] origTokens = input.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] tokens = input.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             List<Symbol> list = new List<Symbol>();
-            foreach (string origToken in origTokens)
+            foreach (string token in tokens)
             {
-                string token = origToken;
                 // find from BasicNotation
                 EditableKeyValuePair<string, string> foundKey = BasicNotation.FirstOrDefault(n => n.Value.Equals(token));
                 if (foundKey == null)
