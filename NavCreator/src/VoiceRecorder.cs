@@ -606,16 +606,16 @@ namespace NavCreator
             btnSave.Enabled = true;
             btnPlay.Enabled = true;
 
-            AutoProcessingArgs aa;
+            AutoProcessingArgs args;
 
             // The cases match the order of the combo box items.
             switch (cmbActionAfterRecording.SelectedIndex)
             {
                 case 1: //MatchRMS 
-                    aa = new AutoProcessingArgs { TargetRMS =Math.Round(RMSPreferredFromCursor(tbRMS.Value), 5), MatchRMS = true };
+                    args = new AutoProcessingArgs { TargetRMS =Math.Round(RMSPreferredFromCursor(tbRMS.Value), 5), MatchRMS = true };
                     break;
                 case 2: //RMS e Trim
-                    aa = new AutoProcessingArgs
+                    args = new AutoProcessingArgs
                     {
                         TargetRMS = Math.Round(RMSPreferredFromCursor(tbRMS.Value), 5),
                         MatchRMS = true,
@@ -625,23 +625,23 @@ namespace NavCreator
                     };
                     break;
                 case 3: //Normalize
-                    aa = new AutoProcessingArgs { Normalize = true };
+                    args = new AutoProcessingArgs { Normalize = true };
                     break;
                 case 4: //Normalize e Trim
-                    aa = new AutoProcessingArgs { TargetRMS = Math.Round(RMSPreferredFromCursor(tbRMS.Value), 5), Normalize = true, TrimThreshold = TrimThresholdFromCursor(tbTrimThreshold.Value), Trim = true, FadeMs = Convert.ToInt32(Config.Read("Microfade", "Options") ?? "10") };
+                    args = new AutoProcessingArgs { TargetRMS = Math.Round(RMSPreferredFromCursor(tbRMS.Value), 5), Normalize = true, TrimThreshold = TrimThresholdFromCursor(tbTrimThreshold.Value), Trim = true, FadeMs = Convert.ToInt32(Config.Read("Microfade", "Options") ?? "10") };
                     break;
                 case 5: //Trim
-                    aa = new AutoProcessingArgs { Normalize = false, MatchRMS = false, TrimThreshold = TrimThresholdFromCursor(tbTrimThreshold.Value), Trim = true, FadeMs = Convert.ToInt32(Config.Read("Microfade", "Options") ?? "10") };
+                    args = new AutoProcessingArgs { Normalize = false, MatchRMS = false, TrimThreshold = TrimThresholdFromCursor(tbTrimThreshold.Value), Trim = true, FadeMs = Convert.ToInt32(Config.Read("Microfade", "Options") ?? "10") };
                     break;
                 case 0: //Default
                 default:
                     // Even without a processing step, the worker still runs so the new recording
                     // enters the undo history and the completion handler refreshes the view.
-                    aa = new AutoProcessingArgs { SaveForUndo = true  };
+                    args = new AutoProcessingArgs { SaveForUndo = true  };
                     break;
             }
             
-            StartAsyncProcessing(aa);
+            StartAsyncProcessing(args);
             
         }
 
@@ -754,23 +754,23 @@ namespace NavCreator
             var files = Directory.GetFiles(AudioPath, "*.wav");
             int max = 0;
 
-            List<string> arrayNames = new List<string>();
+            List<string> fileNames = new List<string>();
             foreach (var file in files)
             {
-                arrayNames.Add(Path.GetFileNameWithoutExtension(file));
+                fileNames.Add(Path.GetFileNameWithoutExtension(file));
             }
 
             // Only names starting with digits count. The part before the first dot must parse, so
             // "7.x" counts as 7 and "12abc" is skipped. For example, 3.wav and 7.x.wav give 7, so
             // the next file is 8.wav. An empty folder gives 0, so the next file is 1.wav.
             Regex rx = new Regex(@"^[0-9]+");
-            var onlyFiles = arrayNames.Where(o => rx.IsMatch(o)).ToArray();
-            foreach (var item in onlyFiles)
+            var numberedNames = fileNames.Where(o => rx.IsMatch(o)).ToArray();
+            foreach (var name in numberedNames)
             {
                 try
                 {
-                    int num = Convert.ToInt32(item.Split('.')[0]);
-                    if (num > max) max = num;
+                    int number = Convert.ToInt32(name.Split('.')[0]);
+                    if (number > max) max = number;
                 }
                 catch
                 {
@@ -976,7 +976,7 @@ namespace NavCreator
             int direction = Math.Sign(targetRMS - maxRMS);
             int lastDir = direction;
             float max = 1000;
-            float rmsAdjustDetal = 0.02f;
+            float rmsAdjustDelta = 0.02f;
     
 
             // Steps always run in this order, whatever flags are set: trim, match RMS, normalize,
@@ -1000,10 +1000,10 @@ namespace NavCreator
                 // of the target or after 1000 passes.
                 while (Math.Abs(currentRms - targetRMS) > 0.0009 && loop < max)
                 {
-                    preferredGain = preferredGain + direction * rmsAdjustDetal;
+                    preferredGain = preferredGain + direction * rmsAdjustDelta;
 
                     if (lastDir != direction)
-                        rmsAdjustDetal = rmsAdjustDetal / 2;
+                        rmsAdjustDelta = rmsAdjustDelta / 2;
 
                     WavUtils.ApplyGain(CurrentStream, preferredGain, out data, false);
                     currentRms = Math.Round(data.RMS, 5);
