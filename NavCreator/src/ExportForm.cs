@@ -367,7 +367,7 @@ namespace NavCreator
 						// so the bar stays below 100 while clips are joined; with 7 clips the last
 						// clip reports 100*6/10 = 60.
 						int progressBarMaxSteps = wavFiles.Length + 3 /* Exporting notation, projectInfo and system */;
-						exportWorker.ReportProgress(Convert.ToInt32(100.0f*(((double)i)/(double)progressBarMaxSteps)));
+						exportWorker.ReportProgress(Convert.ToInt32(100.0f*(((double)i)/progressBarMaxSteps)));
 					}
 
 					// The writer is flushed before normalization reads the same memory stream from

@@ -27,7 +27,7 @@ namespace NavCreator
                 // Places the cutoff linearly on the 1..100 slider. With min 20, max 20000 and
                 // cutoff 10000: 9980 / 19980 * 100 ≈ 50. A conversion or range exception is shown
                 // in a message box and loading goes on.
-                tbFrequency.Value = Convert.ToInt32(((Filter.CutoffFrequency - Filter.CutoffMin) / freqScale) * (float)tbFrequency.Maximum);
+                tbFrequency.Value = Convert.ToInt32(((Filter.CutoffFrequency - Filter.CutoffMin) / freqScale) * tbFrequency.Maximum);
             }
             catch (Exception ex)
             {
@@ -54,7 +54,7 @@ namespace NavCreator
             float freqScale = Filter.CutoffMax - Filter.CutoffMin;
             // This is the inverse of the mapping used at load. The slider minimum is 1, so the
             // lowest cutoff reached is one step above CutoffMin.
-            Filter.CutoffFrequency = Filter.CutoffMin + ((float)tbFrequency.Value / Convert.ToSingle(tbFrequency.Maximum)) * freqScale;
+            Filter.CutoffFrequency = Filter.CutoffMin + (tbFrequency.Value / Convert.ToSingle(tbFrequency.Maximum)) * freqScale;
             UpdateNumbers();
         }
 

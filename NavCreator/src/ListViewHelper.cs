@@ -49,7 +49,7 @@ namespace NavCreator
         {
             int exStyle = SendMessage(control.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0);
             // Clears both bits and keeps every other extended style as it was.
-            ListViewExtendedStyles styles = (ListViewExtendedStyles)((int)exStyle & ~(int)ListViewExtendedStyles.LVS_EX_DOUBLEBUFFER & ~(int)ListViewExtendedStyles.LVS_EX_AUTOAUTOARRANGE);
+            ListViewExtendedStyles styles = (ListViewExtendedStyles)(exStyle & ~(int)ListViewExtendedStyles.LVS_EX_DOUBLEBUFFER & ~(int)ListViewExtendedStyles.LVS_EX_AUTOAUTOARRANGE);
             SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (int)styles);
         }
     }

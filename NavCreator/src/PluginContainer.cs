@@ -29,8 +29,7 @@ namespace NavCreator
                 return;
             }
             // A non-null GUI must implement IAudioPluginControl.
-            var controller = (ctrl as IAudioPluginControl);
-            controller.Changed += Controls_Changed;
+            (ctrl as IAudioPluginControl).Changed += Controls_Changed;
             ctrl.Tag = Plugin;
             ctrl.Dock = DockStyle.Fill;
             pnlContainer.Controls.Add(ctrl);

@@ -62,7 +62,7 @@ namespace MIVENOR
         {
             // With no path given, the folder comes from the entry assembly but the file name from
             // the executing assembly, and these can differ when this class sits in a library.
-            Path = new FileInfo(IniPath ?? AssemblyPath + "\\" + AssemblyName + ".ini").FullName.ToString();
+            Path = new FileInfo(IniPath ?? AssemblyPath + "\\" + AssemblyName + ".ini").FullName;
 
             if (!File.Exists(Path))
             {
