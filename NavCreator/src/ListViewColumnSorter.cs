@@ -108,13 +108,13 @@ namespace NavCreator
             }
 
             // Compare the two items
-            int temp2;
+            int result;
             if ((mySortModifier.Equals(SortModifiers.SortByText)) || (ColumnToSort > 0))
             {
                 // A row with too few sub-items counts as null for this column, and null sorts
                 // before any text. With ColumnToSort 2, an item with two sub-items comes before
                 // one with three in ascending order.
-                temp2 = ((listviewX.SubItems.Count <= ColumnToSort) || (listviewY.SubItems.Count <= ColumnToSort)) ?
+                result = ((listviewX.SubItems.Count <= ColumnToSort) || (listviewY.SubItems.Count <= ColumnToSort)) ?
                     ((listviewX.SubItems.Count > ColumnToSort) ?
                     ObjectCompare.Compare(listviewX.SubItems[ColumnToSort].Text.Trim(), null)
                     :
@@ -134,13 +134,13 @@ namespace NavCreator
                 switch (mySortModifier)
                 {
                     case (SortModifiers.SortByImage):
-                        temp2 = FirstObjectCompare.Compare(x, y);
+                        result = FirstObjectCompare.Compare(x, y);
                         break;
                     case (SortModifiers.SortByCheckbox):
-                        temp2 = FirstObjectCompare2.Compare(x, y);
+                        result = FirstObjectCompare2.Compare(x, y);
                         break;
                     default:
-                        temp2 = FirstObjectCompare.Compare(x, y);
+                        result = FirstObjectCompare.Compare(x, y);
                         break;
                 }
             }
@@ -149,12 +149,12 @@ namespace NavCreator
             if (OrderOfSort == SortOrder.Ascending)
             {
                 // Ascending sort is selected, return normal result of compare operation
-                return temp2;
+                return result;
             }
             else if (OrderOfSort == SortOrder.Descending)
             {
                 // Descending sort is selected, return negative result of compare operation
-                return (-temp2);
+                return (-result);
             }
             else
             {
