@@ -522,14 +522,14 @@ namespace NavCreator
             resources.ApplyResources(this.tsbNew, "tsbNew");
             this.tsbNew.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.tsbNew.Name = "tsbNew";
-            this.tsbNew.Click += new System.EventHandler(this.tsbOpen_Click);
+            this.tsbNew.Click += new System.EventHandler(this.tsbNew_Click);
             // 
             // tsbOpen
             // 
             resources.ApplyResources(this.tsbOpen, "tsbOpen");
             this.tsbOpen.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.tsbOpen.Name = "tsbOpen";
-            this.tsbOpen.Click += new System.EventHandler(this.tsbNew_Click);
+            this.tsbOpen.Click += new System.EventHandler(this.tsbOpen_Click);
             // 
             // tsbSaveAs
             // 

@@ -434,7 +434,7 @@ namespace NavCreator {
 			lvFiles_DoubleClick(sender, e);
 		}
 
-		private void tsbOpen_Click(object sender, EventArgs e) {
+		private void tsbNew_Click(object sender, EventArgs e) {
 			NewProject();
 		}
 
@@ -625,7 +625,7 @@ namespace NavCreator {
 			}
 		}
 
-		private void tsbNew_Click(object sender, EventArgs e) {
+		private void tsbOpen_Click(object sender, EventArgs e) {
 			OpenProject();
 		}
 
