@@ -73,7 +73,7 @@ namespace NavCreator
             this.Controls.Add(this.tbGain);
             this.Name = "OverdriveControl";
             this.Size = new System.Drawing.Size(108, 213);
-            this.Load += new System.EventHandler(this.MasterOutControl_Load);
+            this.Load += new System.EventHandler(this.OverdriveControl_Load);
             ((System.ComponentModel.ISupportInitialize)(this.tbGain)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -16,7 +16,7 @@ namespace NavCreator
             InitializeComponent();
         }
 
-        private void MasterOutControl_Load(object sender, EventArgs e)
+        private void OverdriveControl_Load(object sender, EventArgs e)
         {
             // Tag must hold a GainPlugin before Load runs, or this cast throws.
             Plugin = (GainPlugin)this.Tag;

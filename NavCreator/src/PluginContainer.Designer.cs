@@ -96,7 +96,7 @@ namespace NavCreator
             this.Name = "PluginContainer";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Filter";
-            this.Load += new System.EventHandler(this.FilterForm_Load);
+            this.Load += new System.EventHandler(this.PluginContainer_Load);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
             this.ResumeLayout(false);

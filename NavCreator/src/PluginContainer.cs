@@ -14,7 +14,7 @@ namespace NavCreator
             InitializeComponent();            
         }
 
-        private void FilterForm_Load(object sender, EventArgs e)
+        private void PluginContainer_Load(object sender, EventArgs e)
         {
             // The caller must put the EffectPlugin in Tag before the form loads.
             Plugin = (EffectPlugin)Tag;

@@ -162,7 +162,7 @@ namespace NavCreator
             this.MinimizeBox = false;
             this.Name = "TesterWindow";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.TesterWindow_FormClosing);
-            this.Load += new System.EventHandler(this.FilterForm_Load);
+            this.Load += new System.EventHandler(this.TesterWindow_Load);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TesterWindow_KeyDown);
             this.pnlContainer.ResumeLayout(false);
             this.pnlContainer.PerformLayout();

@@ -49,7 +49,7 @@ namespace NavCreator
             BuildPhrase();
         }
 
-        private void FilterForm_Load(object sender, EventArgs e)
+        private void TesterWindow_Load(object sender, EventArgs e)
         {
             _wvClean = new WavView();
             _wvClean.Dock = DockStyle.Fill;
